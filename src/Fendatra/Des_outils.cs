@@ -779,6 +779,23 @@ namespace Fendatra
             }
             return ret;
         }
+        /// <summary>
+        /// Returns 0 when started and 1 when not; Verbose shows the failure.
+        /// </summary>
+        static public int Launcher(string FileName, bool Verbose)
+        {
+            try
+            {
+                System.Diagnostics.Process.Start(FileName);
+            }
+            catch
+            {
+                if (Verbose)
+                    Fendatra.Local.MsgBox("Impossible de lancer", "Cannot start ", FileName);
+                return 1;
+            }
+            return 0;
+        }
         static public int Launcher(string FileName, string arg)
         {
             try
@@ -954,7 +971,16 @@ namespace Fendatra
 
         static public bool MyQuestion(Form MyForm, string question)
         {
-            DialogResult result = System.Windows.Forms.MessageBox.Show(MyForm, question, "Question", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+            return MyQuestion(MyForm, question, true);
+        }
+
+        /// <summary>
+        /// DefaultYes false makes No the default button, for questions before a file is deleted.
+        /// </summary>
+        static public bool MyQuestion(Form MyForm, string question, bool DefaultYes)
+        {
+            MessageBoxDefaultButton Default = DefaultYes ? MessageBoxDefaultButton.Button1 : MessageBoxDefaultButton.Button2;
+            DialogResult result = System.Windows.Forms.MessageBox.Show(MyForm, question, "Question", MessageBoxButtons.YesNo, MessageBoxIcon.Question, Default);
             if (result == DialogResult.Yes)            
                 return true;            
             return false;

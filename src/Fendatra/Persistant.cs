@@ -92,6 +92,16 @@ namespace Fendatra
          return Status;
       }
 
+      /// <summary>
+      /// Adds 1 to the value kept in FileName and returns the new value.
+      /// </summary>
+      public static int Increment(string FileName)
+      {
+         int i = GetInt(FileName) + 1;
+         Set(FileName, i.ToString());
+         return i;
+      }
+
       public static int Add(string FileName,int val)
       {
          int i=0;

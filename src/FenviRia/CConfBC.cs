@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using Fendatra;
 using TelneRo;
 
 namespace FenviRia
