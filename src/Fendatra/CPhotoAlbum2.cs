@@ -15,7 +15,7 @@ namespace Fendatra
     public static class CPhotoAlbum2
     {
         static string LastPdfName = "";
-        static string PHOTO_DIR = ".\\PHOTO\\";
+        static string PHOTO_DIR = "./PHOTO/";
         static int m_Mode = 0;
         public const int DIMENSION = 400;
         public static void SetMode(int val)
@@ -25,7 +25,7 @@ namespace Fendatra
 
         public static string GetPhotoFile(int ID)
         {
-            // ID 42 gives ".\PHOTO\00042.jpg". IDs above 99999 simply produce more digits.
+            // ID 42 gives "./PHOTO/00042.jpg". IDs above 99999 simply produce more digits.
             string chaine = PHOTO_DIR + ID.ToString("00000") + ".jpg";
             if (!File.Exists(chaine))
             {
@@ -117,7 +117,7 @@ namespace Fendatra
             {
                 // PDF.png is read from the current directory. Any failure leaves the box unchanged
                 // without a message.
-                using (Bitmap bitmap = new Bitmap(".\\PDF.png"))
+                using (Bitmap bitmap = new Bitmap("./PDF.png"))
                 {
                     pictureBox1.Image = new Bitmap(bitmap);
                 }

@@ -201,7 +201,7 @@ namespace Fendatra
                     }
                 else
                     {
-                    m_Image = Image.FromFile(".\\Image.bmp");
+                    m_Image = Image.FromFile("./Image.bmp");
                     }
                 }
             else

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
 using Fendatra;
 using TelneRo;
 using Xunit;
@@ -90,6 +91,77 @@ public class FileTests
             Assert.Equal(1, S.Launch());
             Assert.StartsWith("Impossible d'utiliser le répertoire", U.Shown[0]);
             Assert.StartsWith("Impossible de lancer", U.Shown[1]);
+        }
+    }
+
+    static string Picture(string Path, int Width, int Height)
+    {
+        using (Bitmap B = new Bitmap(Width, Height))
+            B.Save(Path, System.Drawing.Imaging.ImageFormat.Jpeg);
+        return Path;
+    }
+
+    [Fact]
+    public void PhotoAlbumFindsAndLoadsAPhoto()
+    {
+        using (Ui U = new Ui())
+        {
+            Directory.CreateDirectory("PHOTO");
+            Picture("./PHOTO/00042.jpg", 40, 30);
+            PictureBox Box = new PictureBox { Visible = false };
+            CPhotoAlbum2.SafePhotoLoad(CPhotoAlbum2.GetPhotoFile(42), Box);
+            Assert.True(Box.Visible);
+            Assert.Equal(new Size(40, 30), Box.Image.Size);
+            Assert.Null(CPhotoAlbum2.GetPhotoFile(43));
+            Assert.Equal(1, CPhotoAlbum2.ShowPhoto(43));
+            CPhotoAlbum2.SafePhotoLoad(CPhotoAlbum2.GetPhotoFile(43), Box);
+            Assert.False(Box.Visible);
+
+            File.WriteAllText("./PHOTO/R1.pdf", "%PDF");
+            Picture("./PDF.png", 16, 16);
+            PictureBox Pdf = new PictureBox();
+            CPhotoAlbum2.SafePdfLoad("R2", Pdf);
+            Assert.Null(Pdf.Image);
+            CPhotoAlbum2.SafePdfLoad("R1", Pdf);
+            Assert.Equal(new Size(16, 16), Pdf.Image.Size);
+            Assert.Equal("./PHOTO/R1.pdf", CPhotoAlbum2.GetPdfFile("R1"));
+        }
+    }
+
+    [Fact]
+    public void CreatePhotoMakesAThumbnailOfTheChosenImage()
+    {
+        using (Ui U = new Ui())
+        {
+            string Source = Picture(Path.Combine(U.Dir, "big.jpg"), 800, 600);
+            U.Answer("OK", Source, "OK");
+            Assert.Equal(0, CPhotoAlbum2.CreatePhoto(null, 42));
+            Assert.Equal("Le répertoire ./PHOTO/ a été crée", U.Shown[0]);
+            using (Image I = Image.FromFile("./PHOTO/00042.jpg"))
+                Assert.Equal(new Size(400, 400), I.Size);
+            U.Answer("No");
+            Assert.Equal(0, CPhotoAlbum2.CreatePhoto(null, 42));
+            U.Answer("Yes", "Cancel");
+            Assert.Equal(3, CPhotoAlbum2.CreatePhoto(null, 42));
+            Assert.False(File.Exists("./PHOTO/00042.jpg"));
+        }
+    }
+
+    [Fact]
+    public void WebPhotoNavigatesOnlyInMode2()
+    {
+        using (Ui U = new Ui())
+        {
+            WebBrowser W = new WebBrowser { Size = new Size(10, 10) };
+            CPhotoAlbum2.WebPhotoLoad("www.example.test/p.jpg", W);
+            Assert.True(W.Visible);
+            Assert.Equal(new Size(10, 10), W.Size);
+            CPhotoAlbum2.SetMode(2);
+            CPhotoAlbum2.WebPhotoLoad("www.example.test/p.jpg", W);
+            CPhotoAlbum2.SetMode(0);
+            Assert.Equal(new Size(300, 300), W.Size);
+            CPhotoAlbum2.WebPhotoLoad("", W);
+            Assert.False(W.Visible);
         }
     }
 }

@@ -1,0 +1,130 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Fendatra;
+using Xunit;
+
+/// <summary>Line and file printing, to the PDF printer that setup makes the default one.</summary>
+[Collection("Ui")]
+public class PrintTests
+{
+    static readonly string PdfDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+
+    /// <summary>The pages of the PDF that the printer writes after Start.</summary>
+    static int PrintedPages(DateTime Start)
+    {
+        for (int i = 0; i < 150; i++)
+        {
+            Thread.Sleep(200);
+            FileInfo F = Directory.Exists(PdfDir) ? new DirectoryInfo(PdfDir).GetFiles("*.pdf").Where(f => f.LastWriteTime >= Start.AddSeconds(-1)).OrderBy(f => f.LastWriteTime).LastOrDefault() : null;
+            if (F == null || DateTime.Now - F.LastWriteTime < TimeSpan.FromSeconds(1))
+                continue;
+            string Text = File.ReadAllText(F.FullName);
+            if (Text.Contains("%%EOF"))
+                return Regex.Matches(Text, @"/Type\s*/Page[^s]").Count;
+        }
+        return 0;
+    }
+
+    static string LongFile(Ui U)
+    {
+        return U.File("long.txt", Enumerable.Range(1, 90).Select(i => "ligne " + i).ToArray());
+    }
+
+    [Fact]
+    public void FilePrinterPrintsATextFilePageByPage()
+    {
+        using (Ui U = new Ui())
+        {
+            DateTime Start = DateTime.Now;
+            CFilePrinter P = new CFilePrinter();
+            Assert.Equal(0, P.Print(LongFile(U)));
+            Assert.Equal(2, P.m_PageCount);
+            Assert.Equal(2, PrintedPages(Start));
+        }
+    }
+
+    [Fact]
+    public void TelneRoFilePrinterPrintsATextFilePageByPage()
+    {
+        using (Ui U = new Ui())
+        {
+            DateTime Start = DateTime.Now;
+            TelneRo.CFilePrinter P = new TelneRo.CFilePrinter();
+            Assert.Equal(0, P.Print(LongFile(U)));
+            Assert.Equal(2, P.m_PageCount);
+            Assert.Equal(2, PrintedPages(Start));
+            U.Answer("OK");
+            Assert.Equal(1, P.Print(Path.Combine(U.Dir, "none.txt")));
+            Assert.Contains("none.txt", U.Shown[0]);
+        }
+    }
+
+    [Fact]
+    public void FormattedLineBreaksLongLines()
+    {
+        Assert.Equal("abcd\r\nefgh\r\n", CFilePrinter.FormattedLine("abcdefgh", 3));
+        Assert.Equal("ab\r\ncd\r\n", CFilePrinter.FormattedLine("ab\r\ncd", 3));
+        Assert.Equal("abcd\r\nefg", TelneRo.CFilePrinter.FormattedLine("abcdefg", 3));
+        Assert.Equal("", TelneRo.CFilePrinter.FormattedLine("", 3));
+    }
+
+    [Fact]
+    public void LinePrinter2LaysOutLinesTextAndImages()
+    {
+        using (Ui U = new Ui())
+        {
+            using (Bitmap B = new Bitmap(20, 20))
+                B.Save("./Image.bmp");
+            CLinePrinter2 P = new CLinePrinter2("essai");
+            Assert.Equal(40, P.GetY());
+            P.SetSize(CPrintLine2.FontSize.Huge);
+            P.AddLine("Titre", true);
+            Assert.Equal(80, P.GetY());
+            P.SetSize(CPrintLine2.FontSize.Small);
+            P.AddLine("petit");
+            Assert.Equal(95, P.GetY());
+            P.SetSize(CPrintLine2.FontSize.Tiny);
+            P.AddLine("minuscule");
+            Assert.Equal(105, P.GetY());
+            P.SetSize(CPrintLine2.FontSize.Normal);
+            P.RepeatLine("-", 40);
+            P.RepeatLineX(100, "=", 10, true);
+            P.AddLineCR("fin", 0);
+            Assert.Equal(165, P.GetY());
+            P.GotoXY(300, 50);
+            P.MoveX(10);
+            P.AddText("à droite");
+            P.AddTextXY(10, 500, "bas");
+            P.AddImageXY(10, 600, null);
+            Assert.Equal(310, P.GetX());
+            DateTime Start = DateTime.Now;
+            P.Print();
+            Assert.Equal(1, PrintedPages(Start));
+        }
+    }
+
+    [Fact]
+    public void LinePrintersOfFendatraAndTelneRoPrintOnePage()
+    {
+        CLinePrinter P = new CLinePrinter("a", "b");
+        P.SetSize(CLinePrinter.FontSize.Huge);
+        P.AddLine("Titre", true);
+        P.SetSize(CLinePrinter.FontSize.Normal);
+        P.AddLine("ligne");
+        DateTime Start = DateTime.Now;
+        P.Print();
+        Assert.Equal(1, PrintedPages(Start));
+
+        TelneRo.CLinePrinter T = new TelneRo.CLinePrinter("a", "b");
+        T.SetSize(TelneRo.CLinePrinter.FontSize.Huge);
+        T.AddLine("Titre");
+        T.AddLine("gras", true);
+        Start = DateTime.Now;
+        T.Print();
+        Assert.Equal(1, PrintedPages(Start));
+    }
+}
