@@ -358,7 +358,7 @@ namespace Fendatra
             {
                 return 3;
             }
-
+            File.Copy(open.FileName, photo_file, true);
             MessageBox.Show("Le document est enregistré sous " + photo_file);
             return 0;
         }

@@ -1195,8 +1195,9 @@ namespace Fendatra
             if (m_Port == 0)
                 return 4;
 
+            // The server is the one of the program's .config (system.net/mailSettings/smtp).
             System.Net.Mail.SmtpClient Client = 
-                        new System.Net.Mail.SmtpClient(m_Text);
+                        new System.Net.Mail.SmtpClient();
 
             Client.Port = m_Port ;
 

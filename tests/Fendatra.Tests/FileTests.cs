@@ -148,6 +148,32 @@ public class FileTests
     }
 
     [Fact]
+    public void DocumentsAreCopiedIntoTheAlbum()
+    {
+        using (Ui U = new Ui())
+        {
+            Directory.CreateDirectory("PHOTO");
+            string Doc = U.File("doc.pdf", "premier");
+            string Waiting = U.File("EN_ATTENTE.pdf", "attente");
+            U.Answer(Doc, "OK");
+            Assert.Equal(0, CPhotoAlbum2.CreateDocument(null, "notice.pdf"));
+            Assert.Equal("premier", File.ReadAllText("./PHOTO/notice.pdf").Trim());
+            U.Answer("Yes", Waiting, "OK");
+            Assert.Equal(0, CPhotoAlbum2.CreatePdf(null, "notice"));
+            Assert.Equal("attente", File.ReadAllText("./PHOTO/notice.pdf").Trim());
+            U.Answer(Waiting);
+            Assert.False(CPhotoAlbum2.DocumentCreate(null, "R7"));
+            Assert.Equal("attente", File.ReadAllText(CPhotoAlbum2.GetPDF("R7")).Trim());
+            U.Answer("Yes", Doc);
+            Assert.True(CPhotoAlbum2.DocumentCreate(null, "R7"));
+            Assert.Equal(Doc, CPhotoAlbum2.GetLastPdfName());
+            U.Answer("Yes", "Cancel", "OK");
+            Assert.False(CPhotoAlbum2.DocumentCreate(null, "R7"));
+            Assert.Equal("Impossible de lier le document, erreur : 3", U.Shown[U.Shown.Count - 1]);
+        }
+    }
+
+    [Fact]
     public void WebPhotoNavigatesOnlyInMode2()
     {
         using (Ui U = new Ui())
