@@ -152,4 +152,91 @@ public class DialogTests
             Assert.False(File.Exists(Path.Combine(U.Dir, "nosuchtask.ini")));
         }
     }
+
+    [Fact]
+    public void FileDialogsAreSetUpForTheirFiles()
+    {
+        using (Ui U = new Ui())
+        {
+            string Xls = U.File("a.xls", "x");
+            OpenFileDialog Open = new OpenFileDialog();
+            U.Answer(Xls);
+            Assert.Equal(0, Browse.ExcelRead(Open, U.Dir));
+            Assert.Equal("fichier xls (*.xls)|*.xls", Open.Filter);
+            U.Answer("Cancel");
+            Assert.Equal(1, Browse.CSVRead(new OpenFileDialog(), U.Dir));
+            SaveFileDialog Save = new SaveFileDialog { FileName = "data.txt" };
+            U.Answer("Cancel");
+            Assert.Equal(0, Browse.ExcelWrite(Save, U.Dir));
+            Assert.Equal("data.xls", Save.FileName);
+            U.Answer("Cancel", "Cancel");
+            Browse.CSVWrite(Save, U.Dir);
+            Assert.Equal("data.csv", Save.FileName);
+            Browse.HTMLWrite(Save, U.Dir);
+            Assert.Equal("data.html", Save.FileName);
+
+            string Path = U.Dir;
+            string Csv = System.IO.Path.Combine(U.Dir, "out.csv");
+            U.Answer(Csv);
+            Assert.Equal(0, new FendatraExcel().BrowseCSV(new SaveFileDialog(), ref Path));
+            Assert.Equal(Csv, Path);
+            Path = U.Dir;
+            U.Answer(Xls);
+            Assert.Equal(0, new FendatraExcel().Browse(new OpenFileDialog(), ref Path));
+            Assert.Equal(Xls, Path);
+        }
+    }
+
+    [Fact]
+    public void MessagesFollowTheLanguage()
+    {
+        using (Ui U = new Ui())
+        {
+            U.File("FendatraText.ini", "[TEXT]", "12=Cannot open");
+            Assert.Equal("Erreur 42", Local.Msg("Erreur", "Error", "42"));
+            Assert.Equal("Erreur", Local.Msg("Erreur", "Error", ""));
+            Assert.Equal("Ouvrir ", Local.Msg("Ouvrir", 12));
+            Assert.True(Local.IsFrench());
+            Local.SetLocal(1);
+            try
+            {
+                Assert.Equal("Error 42", Local.Msg("Erreur", "Error", "42"));
+                Assert.Equal("Cannot open x", Local.Msg("Ouvrir", 12, " x"));
+                Assert.Equal("Cannot open", Local.Text("Ouvrir", 12));
+                Assert.Null(Local.Text(13));
+                Assert.True(Local.IsUS());
+                U.Answer("OK", "Yes");
+                Local.MsgBox("Erreur", "Error");
+                Assert.True(Tools.MyQuestion((Form)null, "Oui ?", "Yes?"));
+                Assert.Equal(new[] { "Error", "Yes?" }, U.Shown);
+            }
+            finally
+            {
+                Local.SetLocal(0);
+            }
+            Form F = new Form();
+            F.Show();
+            Local.Popup(F, "Enregistré", "Saved", " !");
+            Assert.Equal("Ouvrir", Local.Text("Ouvrir", "Open"));
+        }
+    }
+
+    [Fact]
+    public void QuestionsAnswerYesOrNo()
+    {
+        using (Ui U = new Ui())
+        {
+            string[] Default = new string[2];
+            U.Answer(F => Default[0] = F.ActiveControl.Text, "No");
+            U.Answer(F => Default[1] = F.ActiveControl.Text, "Yes");
+            Assert.False(Tools.MyQuestion(null, "Supprimer ?", false));
+            Assert.True(Tools.MyQuestion((Form)null, "Continuer ?"));
+            Assert.Equal(new[] { "No", "Yes" }, Default);
+            UserControl C = new UserControl();
+            U.Answer("No", "Yes");
+            Assert.False(Tools.MyQuestion(C, "Oui ?", "Yes?"));
+            Assert.True(Tools.MyQuestion2(C, "Oui ?", "Yes?"));
+            Assert.Equal(new[] { "Supprimer ?", "Continuer ?", "Oui ?", "Oui ?" }, U.Shown);
+        }
+    }
 }

@@ -94,6 +94,29 @@ public class FileTests
         }
     }
 
+    [Fact]
+    public void LauncherStartsAProgramOrReportsIt()
+    {
+        using (Ui U = new Ui())
+        {
+            string Prog = Script(U.Dir, "prog.sh", "echo \"ran $1\" > " + Path.Combine(U.Dir, "out.txt"));
+            Assert.Equal(0, Tools.Launcher(Prog));
+            Assert.Equal("ran", WaitFor(Path.Combine(U.Dir, "out.txt")));
+            File.Delete(Path.Combine(U.Dir, "out.txt"));
+            Assert.Equal(0, Tools.Launcher(Prog, "vite"));
+            Assert.Equal("ran vite", WaitFor(Path.Combine(U.Dir, "out.txt")));
+            string None = Path.Combine(U.Dir, "none.sh");
+            Assert.Equal(1, Tools.Launcher(None, false));
+            Assert.Empty(U.Shown);
+            U.Answer("OK", "OK", "OK");
+            Assert.Equal(1, Tools.Launcher(None));
+            Assert.Equal(1, Tools.Launcher(None, "x"));
+            Assert.Equal("Impossible de lancer  " + None, U.Shown[0]);
+            Assert.Equal("Impossible de lancer " + None, U.Shown[2]);
+            Assert.Equal(1, Tools.SendSignalToProcess("no-such-process-1", "no-such-process-2", 0));
+        }
+    }
+
     static string Picture(string Path, int Width, int Height)
     {
         using (Bitmap B = new Bitmap(Width, Height))
