@@ -87,7 +87,7 @@ public class ExcelTests
             BindingSource S = new BindingSource();
             DataTable R = Imported(new MyExcel().Import(Xls, "[t$]", S), S);
             Assert.Equal(2, R.Rows.Count);
-            Assert.Equal("'01/01/2000'", "'" + R.Rows[1]["d"] + "'");
+            Assert.Equal("01/01/2000", R.Rows[1]["d"]);
             Assert.Equal(0, X.ExportTable(Xls, Create, Insert, Drop, "sid", T, true));
             Assert.Equal(1, Imported(new MyExcel().Import(Xls, "[t$]", S), S).Rows.Count);
         }
