@@ -122,15 +122,21 @@ public class ExcelTests
         using (Ui U = new Ui())
         {
             Thread.CurrentThread.CurrentCulture = new CultureInfo("fr-FR");
-            string Xls = Path.Combine(U.Dir, "stock.xls");
-            Assert.Equal(0, new FendatraExcel().ExportStock(Xls, Stock()));
-            FendatraExcel X = new FendatraExcel();
-            X.UseSeparatorComa();
-            U.Answer("OK");
-            Assert.Equal(1, X.ExportStock(Xls, Stock()));
-            Assert.Contains("003,50", U.Shown[0]);
+            try
+            {
+                string Xls = Path.Combine(U.Dir, "stock.xls");
+                Assert.Equal(0, new FendatraExcel().ExportStock(Xls, Stock()));
+                FendatraExcel X = new FendatraExcel();
+                X.UseSeparatorComa();
+                U.Answer("OK");
+                Assert.Equal(1, X.ExportStock(Xls, Stock()));
+                Assert.Contains("003,50", U.Shown[0]);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = Before;
+            }
         }
-        Thread.CurrentThread.CurrentCulture = Before;
     }
 
     [Fact]

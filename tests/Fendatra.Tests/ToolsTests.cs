@@ -110,8 +110,9 @@ public class ToolsTests
             Assert.False(Tools.FileExist("none.txt"));
             CultureInfo Before = CultureInfo.CurrentCulture;
             System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo("fr-FR");
-            Assert.Equal(" Du lundi 16 décembre au samedi 21 décembre", FendatraDate.GetFirstDayOfWeek(new DateTime(2024, 12, 22)));
+            string Week = FendatraDate.GetFirstDayOfWeek(new DateTime(2024, 12, 22));
             System.Threading.Thread.CurrentThread.CurrentCulture = Before;
+            Assert.Equal(" Du lundi 16 décembre au samedi 21 décembre", Week);
             Assert.Equal(new DateTime(2025, 2, 28), FendatraDate.AddOneYearToStringDate("29/02/2024"));
             Assert.Equal(DateTime.Now.AddYears(1).Date, FendatraDate.AddOneYearToStringDate("x").Date);
         }
