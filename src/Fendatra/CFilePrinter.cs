@@ -98,7 +98,7 @@ namespace Fendatra
          }
         m_PageCount ++;
        // If more lines exist, print another page.
-       if(line != null)
+       if(streamToPrint.Peek() >= 0)
                ev.HasMorePages = true;	// Relance l evenement pour la page suivante
          else
             ev.HasMorePages = false;  // On arrete là l'impression

@@ -10,7 +10,7 @@ namespace Fendatra
    public static class CLog 
    {
       private static int m_MaxLogCount= 2000;
-      public static string FileName = ".\\Temp\\log.txt";
+      public static string FileName = ".\\TEMP\\log.txt";
       private static int m_LineCount = 0;
 
       /// <summary>
@@ -55,13 +55,14 @@ namespace Fendatra
 
          }
       }
-      // Cree le fichier s'il n'existe pas et ecrit les commentaires
+      // Cree le fichier et son dossier s'ils n'existent pas et ecrit les commentaires
       public static void MyLog(string strLogMessage, string FileName,bool Day=false)
       {
          try
          {
             if (File.Exists(FileName) == false)
             {
+               new FileInfo(FileName).Directory.Create();
                FileStream fileStream = File.Create(FileName);
                if (fileStream != null) fileStream.Close();
             }
@@ -80,12 +81,12 @@ namespace Fendatra
 
                stwLog.Flush();
                stwLog.Close();
-               // After about 500 writes the file is renamed to _Old. File.Move fails if an _Old
-               // file already exists; the exception is swallowed and the counter is not reset, so
-               // every later write tries again. The count is shared by all file names.
+               // After about 500 writes the file is renamed to _Old, replacing the previous _Old
+               // file. The count is shared by all file names.
                if (m_LineCount++ > 500)
                {
                   string newname = FileName.Replace(".txt", "_Old.txt");
+                  System.IO.File.Delete(newname);
                   System.IO.File.Move(FileName, newname);
                   m_LineCount = 0;
                }

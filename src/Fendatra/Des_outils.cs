@@ -515,8 +515,7 @@ namespace Fendatra
         }
 
         /// <summary>
-        /// This stops at the first null. Because Max is tested after the add and post-decremented,
-        /// up to Max + 2 items are added; for example, Max 3 keeps 5.
+        /// This stops at the first null, and adds at most Max items.
         /// </summary>
         static public void CopyListToCombo2(string[] Liste, ComboBox MyCombo, int Max)
         {
@@ -525,9 +524,9 @@ namespace Fendatra
             {
                 if( Item == null )
                     break;
-                MyCombo.Items.Add(Item);
-                if (Max-- < 0)
+                if (Max-- <= 0)
                     break;
+                MyCombo.Items.Add(Item);
             }
         }
         static public int ConvToInt(object obj)
@@ -539,10 +538,8 @@ namespace Fendatra
                 i = Convert.ToInt32((int)obj);
             if (obj is uint)
                 i = (int)Convert.ToUInt32((uint)obj);
-            // A double is converted through UInt32 before the cast to int, so a negative double
-            // throws instead of returning a negative number.
             if (obj is double)
-                i = (int)Convert.ToUInt32((double)obj);
+                i = Convert.ToInt32((double)obj);
             // Empty and null strings are screened out, but a non-numeric string still throws from
             // Convert.ToInt32.
             if ((obj is string) && IsValidString((string)obj))
@@ -617,8 +614,7 @@ namespace Fendatra
             return str;
         }
         /// <summary>
-        /// Every branch except int casts the converted value back to int, so fractions are dropped.
-        /// For example, 2.7 as a double, decimal or string returns 2.0, while an int 2 returns 2.0.
+        /// Fractions are kept: 2.7 as a double, decimal or string returns 2.7.
         /// A string that does not parse throws.
         /// </summary>
         static public double ConvToDouble(object obj)
@@ -631,11 +627,11 @@ namespace Fendatra
             if (obj is uint)
                 i = (int)Convert.ToDouble((uint)obj);
             if (obj is decimal)
-                i = (int)Convert.ToDouble((decimal)obj);
+                i = Convert.ToDouble((decimal)obj);
             if (obj is double)
-                i = (int)Convert.ToDouble((double)obj);
+                i = Convert.ToDouble((double)obj);
             if (obj is string)
-                i = (int)Convert.ToDouble((string)obj);
+                i = Convert.ToDouble((string)obj);
             return i;
         }
         static public decimal ConvToDecimal2(string str)
@@ -711,8 +707,7 @@ namespace Fendatra
             return txt;
         }
         /// <summary>
-        /// The byte is printed before the Len test, and the test post-decrements, so Len + 2 bytes
-        /// are shown; for example, Len 0 prints 2. Bytes are written in hex without padding, so
+        /// At most Len bytes are shown. Bytes are written in hex without padding, so
         /// 0x0A prints as "A".
         /// </summary>
         static public string Buf2String(byte[] Buf, int Len)
@@ -720,9 +715,9 @@ namespace Fendatra
             string txt = "";
             foreach (byte n in Buf)
             {
-                txt += n.ToString("X") + " ";
-                if (Len-- < 0)
+                if (Len-- <= 0)
                     break;
+                txt += n.ToString("X") + " ";
             }
             return txt;
         }
@@ -901,6 +896,7 @@ namespace Fendatra
             return FileExist(FileName, false);
         }
         static private string m_Connect = null;
+        static private string m_MySqlConnect = null;
         /// <summary>
         /// This default path is relative, so it depends on the working directory.
         /// </summary>
@@ -908,8 +904,7 @@ namespace Fendatra
         static public string GetConnexionString(string IniFile, string DataSource)
         {
             // The first string built is cached in m_Connect and returned on every later call,
-            // whatever IniFile or DataSource is passed. MySqlConnexionString shares the same
-            // cache, so whichever of the two runs first decides the string for both.
+            // whatever IniFile or DataSource is passed.
             if (m_Connect != null)
                 return m_Connect;
             m_DataSource = DataSource;
@@ -934,10 +929,9 @@ namespace Fendatra
 
         static public string MySqlConnexionString(string IniFile)
         {
-            // This shares the m_Connect cache with GetConnexionString. Once either method has run,
-            // this returns that string unchanged.
-            if (m_Connect != null)
-                return m_Connect;
+            // The first string built is cached in m_MySqlConnect, apart from GetConnexionString's.
+            if (m_MySqlConnect != null)
+                return m_MySqlConnect;
             CSession SN = new CSession();
 
             string user = "root";
@@ -954,8 +948,8 @@ namespace Fendatra
                     password = SN.GetValue("Connection", "MotdePasse");
                 }
             }
-            m_Connect = MakeSqlConnectionString(m_DataSource, address, user, password); 
-            return m_Connect;
+            m_MySqlConnect = MakeSqlConnectionString(m_DataSource, address, user, password); 
+            return m_MySqlConnect;
         }
 
         static public string Reverse( string str )
@@ -1206,10 +1200,10 @@ namespace Fendatra
             string str2 = m_To;
             string[] result;
             // Recipients may be separated by spaces or semicolons, with at most 4 pieces, so a
-            // fifth address stays joined to the fourth. Each recipient gets its own message, and
-            // sending stops at the first failure, so earlier recipients will already have received
-            // theirs.
-            result = str2.Split(fin ,4);
+            // fifth address stays joined to the fourth. Empty pieces are skipped. Each recipient
+            // gets its own message, and sending stops at the first failure, so earlier recipients
+            // will already have received theirs.
+            result = str2.Split(fin, 4, StringSplitOptions.RemoveEmptyEntries);
 
             for (int i = 0; i < result.Length; i++)
             {

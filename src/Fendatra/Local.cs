@@ -167,8 +167,9 @@ namespace Fendatra
         public static void Popup(UserControl Frm, string message)
         {
 
-            int P1 = Cursor.Position.X - Frm.Location.X;
-            int P2 = Cursor.Position.Y - 40 - Frm.Location.Y;
+            System.Drawing.Point Pos = Frm.PointToScreen(System.Drawing.Point.Empty);
+            int P1 = Cursor.Position.X - Pos.X;
+            int P2 = Cursor.Position.Y - 40 - Pos.Y;
 
             new ToolTip().Show("\r\n        " + message + "        \r\n\t", Frm, P1, P2, 1000);
 

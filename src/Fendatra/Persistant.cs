@@ -107,16 +107,14 @@ namespace Fendatra
          int i=0;
 
 
-         // Reads and writes through Persistant2, so the file lies under its directory, not at the
-         // given path.
-         string str = Persistant2.Get(FileName);
+         string str = Get(FileName);
 
 
          try
          {
             i=Convert.ToInt32(str);
             i+=val;
-            Persistant2.Set(FileName, i.ToString());
+            Set(FileName, i.ToString());
          }
          catch
          {

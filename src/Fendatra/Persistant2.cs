@@ -70,10 +70,11 @@ namespace Fendatra
 
       public static int Set(string FileName, string Val)
       {
-         // Set does not create the directory, so a write before any Get can fail with status 2.
          int Status = 1;
          try
          {
+            if (Directory.Exists(m_Directory) == false)
+               Directory.CreateDirectory(m_Directory);
             FileName = m_Directory + "\\" + FileName;
             File.Delete(FileName);
             StreamWriter sw = new StreamWriter(FileName);

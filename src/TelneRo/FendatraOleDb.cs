@@ -249,9 +249,8 @@ namespace TelneRo
             }
             ++m_PageCount;
 
-            // A non-null line means the loop stopped on the page limit rather than at the end of
-            // the file.
-            if (line != null)
+            // Another page is asked for only when the file has more lines.
+            if (streamToPrint.Peek() >= 0)
             {
                 ev.HasMorePages = true;
             }

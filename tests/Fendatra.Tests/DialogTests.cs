@@ -214,10 +214,34 @@ public class DialogTests
             {
                 Local.SetLocal(0);
             }
-            Form F = new Form();
-            F.Show();
-            Local.Popup(F, "Enregistré", "Saved", " !");
             Assert.Equal("Ouvrir", Local.Text("Ouvrir", "Open"));
+        }
+    }
+
+    /// <summary>Where the tip whose text holds Text stands on the screen.</summary>
+    static Point TipLocation(string Text)
+    {
+        Type Hwnd = typeof(Control).Assembly.GetType("System.Windows.Forms.Hwnd");
+        IEnumerable<object> Windows = ((System.Collections.Hashtable)Hwnd.GetField("windows", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Values.Cast<object>();
+        return Windows.Select(h => Control.FromHandle((IntPtr)Hwnd.GetProperty("Handle").GetValue(h, null)))
+            .First(c => c != null && c.GetType().Name == "ToolTipWindow" && c.Text.Contains(Text)).Location;
+    }
+
+    [Fact]
+    public void PopupShowsTheTipAboveThePointer()
+    {
+        using (Ui U = new Ui())
+        {
+            Form F = new Form { StartPosition = FormStartPosition.Manual, Location = new Point(100, 80), Size = new Size(600, 500) };
+            UserControl C = new UserControl { Location = new Point(200, 150), Size = new Size(200, 200) };
+            F.Controls.Add(C);
+            F.Show();
+            Cursor.Position = new Point(400, 330);
+            Local.Popup(F, "Enregistré", "Saved", " !");
+            Local.Popup(C, "Copié", "Copied");
+            Assert.Equal(new Point(400, 290), TipLocation("Enregistré !"));
+            Assert.Equal(new Point(400, 290), TipLocation("Copié"));
+            F.Close();
         }
     }
 

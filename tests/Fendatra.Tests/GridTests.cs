@@ -133,8 +133,8 @@ public class GridTests
             Tools.CopyListToCombo(new[] { "p", "q", null, "r" }, C);
             Assert.Equal(2, C.Items.Count);
             Tools.CopyListToCombo2(new[] { "1", "2", "3", "4", "5", "6", "7" }, C, 3);
-            Assert.Equal(5, C.Items.Count);
-            Assert.Equal(5, Tools.SaveComboBox3(C, Path.Combine(U.Dir, "no", "c.txt")));
+            Assert.Equal(3, C.Items.Count);
+            Assert.Equal(3, Tools.SaveComboBox3(C, Path.Combine(U.Dir, "no", "c.txt")));
         }
     }
 }

@@ -38,7 +38,7 @@ public class MailTests
                     catch (SocketException) { Thread.Sleep(200); }
                 }
                 Assert.Equal(1, Message("", "a@x.test b@x.test", "Bonjour", Port).SendMail());
-                Assert.Equal(0, Message("f@x.test", "a@x.test b@x.test", "Bonjour", Port).SendMail());
+                Assert.Equal(0, Message("f@x.test", "a@x.test; b@x.test", "Bonjour", Port).SendMail());
                 string[] Mails = Directory.GetFiles(Path.Combine(Box, "new")).Select(File.ReadAllText).ToArray();
                 Assert.Equal(2, Mails.Length);
                 Assert.All(Mails, m => Assert.Contains("Subject: Commande", m));

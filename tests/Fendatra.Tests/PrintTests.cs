@@ -29,9 +29,10 @@ public class PrintTests
         return 0;
     }
 
-    static string LongFile(Ui U)
+    /// <summary>A file of Count lines; 59 fill a page of the PDF printer.</summary>
+    static string TextFile(Ui U, int Count)
     {
-        return U.File("long.txt", Enumerable.Range(1, 90).Select(i => "ligne " + i).ToArray());
+        return U.File("lines" + Count + ".txt", Enumerable.Range(1, Count).Select(i => "ligne " + i).ToArray());
     }
 
     [Fact]
@@ -41,7 +42,11 @@ public class PrintTests
         {
             DateTime Start = DateTime.Now;
             CFilePrinter P = new CFilePrinter();
-            Assert.Equal(0, P.Print(LongFile(U)));
+            Assert.Equal(0, P.Print(TextFile(U, 59)));
+            Assert.Equal(1, P.m_PageCount);
+            Assert.Equal(1, PrintedPages(Start));
+            Start = DateTime.Now;
+            Assert.Equal(0, P.Print(TextFile(U, 60)));
             Assert.Equal(2, P.m_PageCount);
             Assert.Equal(2, PrintedPages(Start));
         }
@@ -54,7 +59,11 @@ public class PrintTests
         {
             DateTime Start = DateTime.Now;
             TelneRo.CFilePrinter P = new TelneRo.CFilePrinter();
-            Assert.Equal(0, P.Print(LongFile(U)));
+            Assert.Equal(0, P.Print(TextFile(U, 59)));
+            Assert.Equal(1, P.m_PageCount);
+            Assert.Equal(1, PrintedPages(Start));
+            Start = DateTime.Now;
+            Assert.Equal(0, P.Print(TextFile(U, 60)));
             Assert.Equal(2, P.m_PageCount);
             Assert.Equal(2, PrintedPages(Start));
             U.Answer("OK");

@@ -144,13 +144,14 @@ public class SettingsTests
             Persistant.Set(F, "abc");
             Assert.Equal(-1, Persistant.GetInt(F));
             Assert.False(Persistant.GetBool(F));
+            Assert.Equal(0, Persistant.Add(F, 1));
             Assert.Equal(2, Persistant.Set(Path.Combine(U.Dir, "no", "x.txt"), "1"));
+            Persistant.Set("stock.txt", "10");
+            Assert.Equal(15, Persistant.Add("stock.txt", 5));
+            Assert.Equal("15", File.ReadAllText(Path.Combine(U.Dir, "stock.txt")).Trim());
 
             Persistant2.m_Directory = Path.Combine(U.Dir, "P2");
-            Assert.Equal(2, Persistant2.Set("n.txt", "5"));
-            Assert.Null(Persistant2.Get("n.txt"));
-            Assert.Equal(0, Persistant2.Set("n.txt", "5"));
-            Assert.Equal(8, Persistant.Add("n.txt", 3));
+            Assert.Equal(0, Persistant2.Set("n.txt", "8"));
             Assert.Equal(9, Persistant2.Add("n.txt", 1));
             Assert.Equal(9, Persistant2.GetInt("n.txt"));
             Persistant2.SetBool("b.txt", false);
@@ -166,8 +167,9 @@ public class SettingsTests
     {
         using (Ui U = new Ui())
         {
-            CLog.FileName = Path.Combine(U.Dir, "log.txt");
             CLog.Trace("hello");
+            Assert.Equal("TEMP", Path.GetFileName(Directory.GetDirectories(U.Dir).Single()));
+            CLog.FileName = Path.Combine(U.Dir, "TEMP", "log.txt");
             CLog.MyLog("world", CLog.FileName);
             string[] Lines = File.ReadAllLines(CLog.FileName);
             Assert.Equal(2, Lines.Length);
@@ -181,7 +183,11 @@ public class SettingsTests
             CLog.MyBackup(CLog.FileName, ref Count, ref Num);
             Assert.Equal(0, Count);
             Assert.False(File.Exists(CLog.FileName));
-            Assert.Equal(2, File.ReadAllLines(Path.Combine(U.Dir, "log2.txt")).Length);
+            Assert.Equal(2, File.ReadAllLines(Path.Combine(U.Dir, "TEMP", "log2.txt")).Length);
+            for (int i = 0; i < 1100; i++)
+                CLog.MyLog("x", CLog.FileName);
+            Assert.Equal(502, File.ReadAllLines(Path.Combine(U.Dir, "TEMP", "log_Old.txt")).Length);
+            Assert.True(File.ReadAllLines(CLog.FileName).Length < 502);
         }
     }
 

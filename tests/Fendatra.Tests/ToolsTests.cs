@@ -51,15 +51,17 @@ public class ToolsTests
         Assert.Equal(3.75, Tools.ConvToDouble("3,75"));
         Assert.Equal(3.75, Tools.ConvToDouble("3.75"));
         Assert.Equal(0.0, Tools.ConvToDouble(""));
-        Assert.Equal(2.0, Tools.ConvToDouble((object)2.7));
-        Assert.Equal(2.0, Tools.ConvToDouble((object)2.7m));
+        Assert.Equal(2.7, Tools.ConvToDouble((object)2.7));
+        Assert.Equal(2.7, Tools.ConvToDouble((object)2.7m));
+        Assert.Equal(2.7, Tools.ConvToDouble((object)"2.7"));
         Assert.Equal(2.5m, Tools.ConvToDecimal3("2,5"));
         Assert.Equal(0m, Tools.ConvToDecimal2("abc"));
         Assert.Equal(2.7m, Tools.ConvToDecimal(2.7m));
         Assert.Equal(12, Tools.ConvToInt((object)"12"));
         Assert.Equal(0, Tools.ConvToInt((object)""));
         Assert.Equal(0, Tools.ConvToInt("x"));
-        Assert.Throws<OverflowException>(() => Tools.ConvToInt((object)-1.0));
+        Assert.Equal(-2, Tools.ConvToInt((object)-2.0));
+        Assert.Equal(3, Tools.ConvToInt((object)2.7));
         Assert.True(Tools.IsDecimal("12"));
         Assert.False(Tools.IsDecimal("1x"));
         Assert.True(Tools.Miliemes("1,234"));
@@ -72,7 +74,8 @@ public class ToolsTests
         Tools.SetBit(ref V, 1);
         Assert.Equal(7u, V);
         Assert.Equal("A FF 0 ", Tools.Buf2String(new byte[] { 10, 255, 0 }));
-        Assert.Equal("1 2 ", Tools.Buf2String(new byte[] { 1, 2, 3, 4 }, 0));
+        Assert.Equal("1 2 ", Tools.Buf2String(new byte[] { 1, 2, 3, 4 }, 2));
+        Assert.Equal("1 ", Tools.Buf2String(new byte[] { 1 }, 3));
     }
 
     [Fact]
@@ -141,7 +144,7 @@ public class ToolsTests
     }
 
     [Fact]
-    public void ConnectionStringsComeFromTheIniFileOnce()
+    public void ConnectionStringsComeFromTheIniFileOnceEach()
     {
         using (Ui U = new Ui())
         {
@@ -150,7 +153,7 @@ public class ToolsTests
             string First = Tools.GetConnexionString(Ini, "local.mdb");
             Assert.Equal("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=serveur.mdb;", First);
             Assert.Equal(First, Tools.GetConnexionString(Path.Combine(U.Dir, "none.ini"), "autre.mdb"));
-            Assert.Equal(First, Tools.MySqlConnexionString(Ini));
+            Assert.Equal("database=serveur.mdb;data source= 127.0.0.1 ;user id= u ; password = p ;", Tools.MySqlConnexionString(Ini));
         }
     }
 }
