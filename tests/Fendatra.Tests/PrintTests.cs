@@ -35,20 +35,25 @@ public class PrintTests
         return U.File("lines" + Count + ".txt", Enumerable.Range(1, Count).Select(i => "ligne " + i).ToArray());
     }
 
+    /// <summary>Prints 59 lines, which fill one page, then 60, which need two.</summary>
+    static void PrintsWholePages(Ui U, Func<string, int> Print, Func<int> PageCount)
+    {
+        for (int Pages = 1; Pages <= 2; Pages++)
+        {
+            DateTime Start = DateTime.Now;
+            Assert.Equal(0, Print(TextFile(U, 58 + Pages)));
+            Assert.Equal(Pages, PageCount());
+            Assert.Equal(Pages, PrintedPages(Start));
+        }
+    }
+
     [Fact]
     public void FilePrinterPrintsATextFilePageByPage()
     {
         using (Ui U = new Ui())
         {
-            DateTime Start = DateTime.Now;
             CFilePrinter P = new CFilePrinter();
-            Assert.Equal(0, P.Print(TextFile(U, 59)));
-            Assert.Equal(1, P.m_PageCount);
-            Assert.Equal(1, PrintedPages(Start));
-            Start = DateTime.Now;
-            Assert.Equal(0, P.Print(TextFile(U, 60)));
-            Assert.Equal(2, P.m_PageCount);
-            Assert.Equal(2, PrintedPages(Start));
+            PrintsWholePages(U, P.Print, () => P.m_PageCount);
         }
     }
 
@@ -57,15 +62,8 @@ public class PrintTests
     {
         using (Ui U = new Ui())
         {
-            DateTime Start = DateTime.Now;
             TelneRo.CFilePrinter P = new TelneRo.CFilePrinter();
-            Assert.Equal(0, P.Print(TextFile(U, 59)));
-            Assert.Equal(1, P.m_PageCount);
-            Assert.Equal(1, PrintedPages(Start));
-            Start = DateTime.Now;
-            Assert.Equal(0, P.Print(TextFile(U, 60)));
-            Assert.Equal(2, P.m_PageCount);
-            Assert.Equal(2, PrintedPages(Start));
+            PrintsWholePages(U, P.Print, () => P.m_PageCount);
             U.Answer("OK");
             Assert.Equal(1, P.Print(Path.Combine(U.Dir, "none.txt")));
             Assert.Contains("none.txt", U.Shown[0]);
