@@ -15,8 +15,9 @@ namespace Fendatra
          MyOpenDialog.FilterIndex = 1;
          MyOpenDialog.RestoreDirectory = true;
 
-         // The dialog result is ignored; success means only that FileName names an existing file.
-         MyOpenDialog.ShowDialog();
+         // Cancel gives 1, and otherwise success means that FileName names an existing file.
+         if (MyOpenDialog.ShowDialog() != DialogResult.OK)
+            return 1;
          string temp = MyOpenDialog.FileName;
          if (System.IO.File.Exists(temp) == false)
             return 1;
@@ -44,8 +45,9 @@ namespace Fendatra
          MyOpenDialog.FilterIndex = 1;
          MyOpenDialog.RestoreDirectory = true;
 
-         // Always returns 0, whether or not the user confirmed.
-         MyOpenDialog.ShowDialog();
+         // Cancel gives 1.
+         if (MyOpenDialog.ShowDialog() != DialogResult.OK)
+            return 1;
          string temp = MyOpenDialog.FileName;
 
          return 0;
@@ -60,7 +62,8 @@ namespace Fendatra
          MyOpenDialog.FilterIndex = 1;
          MyOpenDialog.RestoreDirectory = true;
 
-         MyOpenDialog.ShowDialog();
+         if (MyOpenDialog.ShowDialog() != DialogResult.OK)
+            return 1;
          string temp = MyOpenDialog.FileName;
 
          return 0;
@@ -72,7 +75,7 @@ namespace Fendatra
          MyOpenDialog.FilterIndex = 1;
          MyOpenDialog.RestoreDirectory = true;
 
-         // Unlike the other helpers, this checks the dialog result: cancel gives 1.
+         // Cancel gives 1.
          DialogResult Result = MyOpenDialog.ShowDialog();
          if (Result != DialogResult.OK)
             return 1;
@@ -88,7 +91,8 @@ namespace Fendatra
          MyOpenDialog.FilterIndex = 1;
          MyOpenDialog.RestoreDirectory = true;
 
-         MyOpenDialog.ShowDialog();
+         if (MyOpenDialog.ShowDialog() != DialogResult.OK)
+            return 1;
          string temp = MyOpenDialog.FileName;
 
          return 0;

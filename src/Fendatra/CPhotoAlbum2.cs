@@ -217,8 +217,8 @@ namespace Fendatra
 
         /// <summary>
         /// Returns 0 when saved or when the user keeps the existing file, 1 when the folder cannot
-        /// be created, and 3 when the dialog is cancelled. A replaced file is deleted before the
-        /// dialog opens.
+        /// be created, and 3 when the dialog is cancelled. A replaced file is overwritten only once
+        /// a new one is chosen.
         /// </summary>
         public static int CreatePhoto(Form Mother, string Name)
         {
@@ -242,11 +242,7 @@ namespace Fendatra
             {
 
                 bool answer = Tools.MyQuestion(Mother, "Voulez-vous changer de fichier pour la photo " + photo_file + " ?", false);
-                if (answer == true)
-                {
-                    File.Delete(photo_file);
-                }
-                else
+                if (answer != true)
                 {
                     return 0;
                 }
@@ -267,7 +263,9 @@ namespace Fendatra
             // the call but never asked to stop.
             Image tmb = imgOriginal.GetThumbnailImage(DIMENSION, DIMENSION, () => false, IntPtr.Zero);
 
-            tmb.Save(photo_file);
+            tmb.Save(photo_file, System.Drawing.Imaging.ImageFormat.Jpeg);
+            tmb.Dispose();
+            imgOriginal.Dispose();
             MessageBox.Show("La photo est enregistrée sous " + photo_file);
             val = 0;
             return val;
@@ -294,11 +292,7 @@ namespace Fendatra
             {
 
                 bool answer = Tools.MyQuestion(Mother, "Voulez-vous changer de fichier pour le pdf " + photo_file + " ?", false);
-                if (answer == true)
-                {
-                    File.Delete(photo_file);
-                }
-                else
+                if (answer != true)
                 {
                     return 0;
                 }
@@ -340,11 +334,7 @@ namespace Fendatra
             {
 
                 bool answer = Tools.MyQuestion(Mother, "Voulez-vous changer de fichier pour le document " + photo_file + " ?", false);
-                if (answer == true)
-                {
-                    File.Delete(photo_file);
-                }
-                else
+                if (answer != true)
                 {
                     return 0;
                 }
@@ -369,7 +359,7 @@ namespace Fendatra
         }
         /// <summary>
         /// Same return codes as CreatePhoto. On success, the chosen source path is kept for
-        /// GetLastPdfName.
+        /// GetLastPdfName, or the album's path when the existing file is kept.
         /// </summary>
         public static int CreatePDF(Form Mother, string Name)
         {
@@ -392,14 +382,10 @@ namespace Fendatra
             {
 
                 bool answer = Tools.MyQuestion(Mother, "Voulez-vous changer de fichier pour le pdf " + photo_file + " ?", false);
-                if (answer == true)
+                if (answer != true)
                 {
-                    File.Delete(photo_file);
-                }
-                else
-                {
-                    // Returns 0 without changing LastPdfName, so DocumentCreate then checks the
-                    // name from an earlier call.
+                    // The kept file is the linked document, so DocumentCreate checks its name.
+                    LastPdfName = photo_file;
                     return 0;
                 }
             }
@@ -412,8 +398,8 @@ namespace Fendatra
             {
                 return 3;
             }
-            // No overwrite flag here. An existing target was deleted above, or the method already
-            // returned.
+            // No overwrite flag here. An existing target is deleted first.
+            File.Delete(photo_file);
             File.Copy(open.FileName, photo_file);
 
             LastPdfName = open.FileName;

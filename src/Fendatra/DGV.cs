@@ -46,7 +46,7 @@ namespace Fendatra
       }
       /// <summary>
       /// Returns how many rows were selected when the call began, not a count checked after
-      /// removal.
+      /// removal. The new-row placeholder is never removed.
       /// </summary>
       public static int DGV_DeleteSelectedRows(DataGridView DGV)
       {
@@ -57,7 +57,8 @@ namespace Fendatra
          for(int i=0; i<nb; i++)
          {
             DataGridViewRow Row = Collection[i];
-            DGV.Rows.Remove(Row);
+            if (!Row.IsNewRow)
+               DGV.Rows.Remove(Row);
          }
          return nb;
       }
@@ -153,6 +154,7 @@ namespace Fendatra
             i++;
          }
          DataGridViewRow drCurrentRow;
+         int FirstRow = row;
 
          // Inserts one blank row per text line before pasting, which pushes the existing rows at
          // and below row further down.
@@ -160,7 +162,7 @@ namespace Fendatra
          foreach (string dataLine in lines)
          {
       // Evite la premiere ligne si Firstrow=false
-            if ((UseFirstRow == true) || (row != 0))       
+            if ((UseFirstRow == true) || (row != FirstRow))       
             {
                if (dataLine.Length == 0)
                   break;
@@ -187,7 +189,7 @@ namespace Fendatra
                      DGV_CellCopy(MyCell, dataSells[i2 + 1]);
                }
             }
-            // row also moves on for a skipped first line, so the skip applies only while row is 0.
+            // row also moves on for a skipped first line, which leaves its inserted row blank.
             row++;
          }
          // The clipboard is emptied after a paste, so the same text cannot be pasted twice.
@@ -286,9 +288,9 @@ namespace Fendatra
 
          foreach (DataGridViewRow row in Source.Rows)
          {
-            // Skips the new-row placeholder; a null cell value in the searched column throws. The
-            // match is case-sensitive and culture-aware.
-            if (row.Index != Source.NewRowIndex && row.Cells[Column].Value.ToString().IndexOf(keyword) > -1)
+            // Skips the new-row placeholder; a null cell value reads as empty text. The match is
+            // case-sensitive and culture-aware.
+            if (row.Index != Source.NewRowIndex && Convert.ToString(row.Cells[Column].Value).IndexOf(keyword) > -1)
             {
                n = row.Index;
                break;
@@ -327,7 +329,7 @@ namespace Fendatra
 
       public static int DGV_CopyToCSV(string FileName, DataGridView DGV)
       {
-         System.IO.StreamWriter writer;
+         System.IO.StreamWriter writer = null;
 
          try {
 
@@ -374,7 +376,8 @@ namespace Fendatra
          }
          catch
          {
-            // Any failure returns 1. A writer opened before the failure is left unclosed.
+            // Any failure returns 1, and a writer opened before the failure is closed.
+            if (writer != null) writer.Close();
             return 1;
          }
          return 0;
@@ -384,7 +387,7 @@ namespace Fendatra
 
       public static int DGV_CopyToCSV2(string FileName, DataGridView DGV, bool Header)
       {
-         System.IO.StreamWriter writer;
+         System.IO.StreamWriter writer = null;
 
          try
          {
@@ -440,6 +443,7 @@ namespace Fendatra
          }
          catch
          {
+            if (writer != null) writer.Close();
             return 1;
          }
          return 0;

@@ -625,7 +625,7 @@ namespace Fendatra
             if (obj is int)
                 i = Convert.ToDouble((int)obj);
             if (obj is uint)
-                i = (int)Convert.ToDouble((uint)obj);
+                i = Convert.ToDouble((uint)obj);
             if (obj is decimal)
                 i = Convert.ToDouble((decimal)obj);
             if (obj is double)
@@ -806,7 +806,7 @@ namespace Fendatra
         }
         /// <summary>
         /// Curly and acute apostrophes are first folded to ', and every ' is then encoded as
-        /// &amp;acute;. Only the lowercase accented letters listed here are converted.
+        /// &amp;#39;. Only the lowercase accented letters listed here are converted.
         /// </summary>
         static public string ConvertToCleanHTML(string Txt)
         {
@@ -820,7 +820,7 @@ namespace Fendatra
             ret = ret.Replace('‘', '\'');
             ret = ret.Replace('’', '\'');
             ret = ret.Replace('‚', '\'');
-            ret = ret.Replace("'", "&acute;");
+            ret = ret.Replace("'", "&#39;");
             ret = ret.Replace("à", "&agrave;");
             ret = ret.Replace("â", "&acirc;");
             ret = ret.Replace("ô", "&ocirc;");

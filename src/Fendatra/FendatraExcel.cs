@@ -39,10 +39,11 @@ namespace Fendatra
             int retVal = 0;
             Cursor.Current = Cursors.WaitCursor;
             strCon = ConnectExcel(FileName);
+            OleDbConnection objConn = null;
             try
             {
                 // Create new OleDbConnection object
-                OleDbConnection objConn = new OleDbConnection(strCon);
+                objConn = new OleDbConnection(strCon);
 
                 // Open the Connection
                 objConn.Open();
@@ -64,6 +65,7 @@ namespace Fendatra
             catch
             {
                 retVal = 1;
+                if (objConn != null) objConn.Close();
             }
 
             Cursor.Current = Cursors.Arrow;
@@ -88,8 +90,8 @@ namespace Fendatra
             int vInt = 0;
             double vReal = 0;
             // A null value only comes from BuildArg, for format letters past the last table
-            // column. It yields 0.0 for 'f', 0 for 'i', and the quoted date 01/01/2000 for 'd'.
-            // Any other letter gives empty text, with no message.
+            // column. It yields 0.0 for 'f', 0 for 'i', empty quoted text for 's' and 'S', and the
+            // quoted date 01/01/2000 for 'd'. Any other letter gives empty text, with no message.
             if (MyObj == null)
             {
                 switch (Type)
@@ -100,8 +102,9 @@ namespace Fendatra
                     case 'i':
                         retVal = "0";
                         break;
+                    case 'S':
                     case 's':
-                        retVal = "";
+                        retVal = "''";
                         break;
                     case 'd':
                         retVal = "'01/01/2000'";
@@ -126,11 +129,15 @@ namespace Fendatra
                     vReal = SafeRead.Double(MyObj);
                     // The format keeps at least three integer digits and two decimals. For
                     // example, 3.5 gives "003.50", or "003,50" under a comma culture before the
-                    // replacement below.
+                    // replacement below. A kept comma is quoted, so it does not split the values.
                     retVal = vReal.ToString("#000.00");
                     if (m_UseSeparatorDot)
                     {
                         retVal = retVal.Replace(',', '.');
+                    }
+                    else
+                    {
+                        retVal = "'" + retVal + "'";
                     }
                     break;
                 case 'd':
@@ -234,6 +241,7 @@ namespace Fendatra
             }
             catch (Exception err)
             {
+                objConn.Close();
                 retVal = 3;
                 ErrorMsg = err.Message;
                 Local.MsgBox("Ligne " + x + "\n" + ErrorMsg + "\r\n" + s);
@@ -330,6 +338,7 @@ namespace Fendatra
             }
             catch (Exception err)
             {
+                objConn.Close();
                 Local.MsgBox(sInsert + s + "\n" + err.Message);
                 retVal = 1;
             }
@@ -388,8 +397,8 @@ namespace Fendatra
             return (retVal);
         }
         /// <summary>
-        /// Returns 1 when the chosen file does not exist, which also covers a cancelled dialog with
-        /// no name. InitialPath receives the full file path only on success.
+        /// Returns 1 when the dialog is cancelled or the chosen file does not exist. InitialPath
+        /// receives the full file path only on success.
         /// </summary>
         public int Browse(OpenFileDialog MyOpenDialog, ref string InitialPath)
         {
@@ -399,7 +408,7 @@ namespace Fendatra
             MyOpenDialog.RestoreDirectory = true;
             DialogResult MyD = MyOpenDialog.ShowDialog();
             string s = MyOpenDialog.FileName;
-            if (!System.IO.File.Exists(s))
+            if (MyD != DialogResult.OK || !System.IO.File.Exists(s))
             {
                 return (1);
             }

@@ -40,10 +40,11 @@ namespace Fendatra
             // Clearing first keeps rows from an earlier import on this instance out of the new
             // view.
             objDataset1.Clear();
+            OleDbConnection objConn = null;
             try
             {
                 // Create new OleDbConnection object
-                OleDbConnection objConn = new OleDbConnection(strCon);
+                objConn = new OleDbConnection(strCon);
 
                 // Open the Connection
                 objConn.Open();
@@ -65,6 +66,7 @@ namespace Fendatra
             catch
             {
                 retVal = 1;
+                if (objConn != null) objConn.Close();
             }
             return (retVal);
         }
@@ -186,6 +188,7 @@ namespace Fendatra
             }
             catch (Exception err)
             {
+                objConn.Close();
                 Local.MsgBox(sInsert + "\n" + err.Message);
                 e = 1;
             }

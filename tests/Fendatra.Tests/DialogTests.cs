@@ -164,15 +164,17 @@ public class DialogTests
             Assert.Equal(0, Browse.ExcelRead(Open, U.Dir));
             Assert.Equal("fichier xls (*.xls)|*.xls", Open.Filter);
             U.Answer("Cancel");
+            Assert.Equal(1, Browse.ExcelRead(Open, U.Dir));
+            U.Answer("Cancel");
             Assert.Equal(1, Browse.CSVRead(new OpenFileDialog(), U.Dir));
             SaveFileDialog Save = new SaveFileDialog { FileName = "data.txt" };
             U.Answer("Cancel");
-            Assert.Equal(0, Browse.ExcelWrite(Save, U.Dir));
+            Assert.Equal(1, Browse.ExcelWrite(Save, U.Dir));
             Assert.Equal("data.xls", Save.FileName);
             U.Answer("Cancel", "Cancel");
-            Browse.CSVWrite(Save, U.Dir);
+            Assert.Equal(1, Browse.CSVWrite(Save, U.Dir));
             Assert.Equal("data.csv", Save.FileName);
-            Browse.HTMLWrite(Save, U.Dir);
+            Assert.Equal(1, Browse.HTMLWrite(Save, U.Dir));
             Assert.Equal("data.html", Save.FileName);
 
             string Path = U.Dir;

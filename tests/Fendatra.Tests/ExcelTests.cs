@@ -81,14 +81,14 @@ public class ExcelTests
             T.Columns.Add("n", typeof(int));
             T.Rows.Add("a", 1);
             FendatraExcel X = new FendatraExcel();
-            string Create = "CREATE TABLE t (nom char(10), n int, d char(20))", Insert = "INSERT INTO t (nom, n, d) values (", Drop = "DROP TABLE t";
-            Assert.Equal(0, X.ExportTable(Xls, Create, Insert, Drop, "sid", T, true));
-            Assert.Equal(0, X.ExportTable(Xls, Create, Insert, Drop, "sid", T, false));
+            string Create = "CREATE TABLE t (nom char(10), n int, d char(20), e char(10))", Insert = "INSERT INTO t (nom, n, d, e) values (", Drop = "DROP TABLE t";
+            Assert.Equal(0, X.ExportTable(Xls, Create, Insert, Drop, "sids", T, true));
+            Assert.Equal(0, X.ExportTable(Xls, Create, Insert, Drop, "sids", T, false));
             BindingSource S = new BindingSource();
             DataTable R = Imported(new MyExcel().Import(Xls, "[t$]", S), S);
             Assert.Equal(2, R.Rows.Count);
             Assert.Equal("01/01/2000", R.Rows[1]["d"]);
-            Assert.Equal(0, X.ExportTable(Xls, Create, Insert, Drop, "sid", T, true));
+            Assert.Equal(0, X.ExportTable(Xls, Create, Insert, Drop, "sids", T, true));
             Assert.Equal(1, Imported(new MyExcel().Import(Xls, "[t$]", S), S).Rows.Count);
         }
     }
@@ -116,7 +116,7 @@ public class ExcelTests
     }
 
     [Fact]
-    public void CommaSeparatorBreaksTheInsertUnlessADotIsUsed()
+    public void CommaSeparatorIsKeptInAQuotedValue()
     {
         CultureInfo Before = Thread.CurrentThread.CurrentCulture;
         using (Ui U = new Ui())
@@ -128,9 +128,9 @@ public class ExcelTests
                 Assert.Equal(0, new FendatraExcel().ExportStock(Xls, Stock()));
                 FendatraExcel X = new FendatraExcel();
                 X.UseSeparatorComa();
-                U.Answer("OK");
-                Assert.Equal(1, X.ExportStock(Xls, Stock()));
-                Assert.Contains("003,50", U.Shown[0]);
+                Assert.Equal(0, X.ExportStock(Xls, Stock()));
+                BindingSource S = new BindingSource();
+                Assert.Equal("003,50", Imported(new MyExcel().Import(Xls, "[t_stock$]", S), S).Rows[0]["prix"]);
             }
             finally
             {

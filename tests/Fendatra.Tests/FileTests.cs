@@ -166,7 +166,7 @@ public class FileTests
             Assert.Equal(0, CPhotoAlbum2.CreatePhoto(null, 42));
             U.Answer("Yes", "Cancel");
             Assert.Equal(3, CPhotoAlbum2.CreatePhoto(null, 42));
-            Assert.False(File.Exists("./PHOTO/00042.jpg"));
+            Assert.True(File.Exists("./PHOTO/00042.jpg"));
         }
     }
 
@@ -193,6 +193,7 @@ public class FileTests
             U.Answer("Yes", "Cancel", "OK");
             Assert.False(CPhotoAlbum2.DocumentCreate(null, "R7"));
             Assert.Equal("Impossible de lier le document, erreur : 3", U.Shown[U.Shown.Count - 1]);
+            Assert.Equal("premier", File.ReadAllText(CPhotoAlbum2.GetPDF("R7")).Trim());
         }
     }
 

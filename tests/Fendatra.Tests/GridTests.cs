@@ -42,6 +42,8 @@ public class GridTests
             Assert.Equal(1.0, DGV.DGV_GetSelectedObject(G, 3));
             Assert.Equal(1, DGV.DGV_FindText(G, "crou", 1));
             Assert.Equal(-1, DGV.DGV_FindText(G, "x", 1));
+            G.Rows[0].Cells[4].Value = null;
+            Assert.Equal(2, DGV.DGV_FindText(G, "7", 4));
 
             DataGridView Copy = new DataGridView { AllowUserToAddRows = false };
             Assert.Equal(3, DGV.DGV_CopyAll(G, Copy));
@@ -97,6 +99,10 @@ public class GridTests
             Assert.Equal("A1", Dest.Rows[0].Cells[0].Value);
             Assert.Equal("Ecrou", Dest.Rows[1].Cells[1].Value);
             Assert.Equal("", Clipboard.GetText());
+            Clipboard.SetText("x\tH1\r\ny\tC3");
+            Dest.CurrentCell = Dest[0, 1];
+            Assert.Equal(2, DGV.DGV_PasteSel(Dest));
+            Assert.Equal(new object[] { "A1", null, "C3", "B2" }, Dest.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
         }
     }
 

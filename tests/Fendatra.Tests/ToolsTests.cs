@@ -54,6 +54,7 @@ public class ToolsTests
         Assert.Equal(2.7, Tools.ConvToDouble((object)2.7));
         Assert.Equal(2.7, Tools.ConvToDouble((object)2.7m));
         Assert.Equal(2.7, Tools.ConvToDouble((object)"2.7"));
+        Assert.Equal(3000000000.0, Tools.ConvToDouble((object)3000000000u));
         Assert.Equal(2.5m, Tools.ConvToDecimal3("2,5"));
         Assert.Equal(0m, Tools.ConvToDecimal2("abc"));
         Assert.Equal(2.7m, Tools.ConvToDecimal(2.7m));
@@ -88,7 +89,7 @@ public class ToolsTests
         Assert.Equal("Mcdonald", Tools.FirstLetterUpper("mcDONALD"));
         Assert.Equal("", Tools.FirstLetterUpper(""));
         Assert.Equal("cba", Tools.Reverse("abc"));
-        Assert.Equal("&eacute;t&eacute; &agrave; l&acute;&ecirc;tre", Tools.ConvertToCleanHTML("été à l’être"));
+        Assert.Equal("&eacute;t&eacute; &agrave; l&#39;&ecirc;tre", Tools.ConvertToCleanHTML("été à l’être"));
         Assert.False(Tools.IsValidString(""));
         Assert.True(Tools.IsValidString("a"));
         Assert.False(Tools.IsValidString2(3));
