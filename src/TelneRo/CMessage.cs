@@ -80,7 +80,8 @@ namespace TelneRo
                 SR.Close();
                 Persistant.Increment("MessageReceived.txt");
                 // Renaming to .old takes the file out of the *.txt filter, so it is not read
-                // again.
+                // again. An .old file of that name, read before, is replaced.
+                File.Delete(FileName.Replace(".txt", ".old"));
                 File.Move(FileName, FileName.Replace(".txt", ".old"));
             }
 			catch(Exception e)
@@ -107,6 +108,7 @@ namespace TelneRo
                     tmp.Add(Txt);
                     SR.Close();
                     Persistant.Increment("MessageReceived.txt");
+                    File.Delete(FileName.Replace(".txt", ".old"));
                     File.Move(FileName, FileName.Replace(".txt", ".old"));
                 }
                 catch(Exception e)

@@ -60,6 +60,7 @@ namespace TelneRo
         }
         protected override void OnBeginPrint(System.Drawing.Printing.PrintEventArgs e)
         {
+            m_YPos = MARGE_Y;
         }
         /// <summary>
         /// Draws at the current m_YPos and then moves it down. Huge lines advance 40 units and all
@@ -106,8 +107,8 @@ namespace TelneRo
 
         }
         /// <summary>
-        /// All queued lines go onto this one page, and HasMorePages is never set. m_YPos keeps its
-        /// value after the page is drawn.
+        /// All queued lines go onto this one page, and HasMorePages is never set. Each print
+        /// starts again at the top, so the same document can be previewed and then printed.
         /// </summary>
         protected override void OnPrintPage(System.Drawing.Printing.PrintPageEventArgs e)
         {
@@ -115,8 +116,17 @@ namespace TelneRo
             {
                 PrintNextLine(e.Graphics, PL);
             }
-            normalFont.Dispose();
-            boldFont.Dispose();
+        }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                normalFont.Dispose();
+                boldFont.Dispose();
+                hugenormalFont.Dispose();
+                hugeboldFont.Dispose();
+            }
+            base.Dispose(disposing);
         }
         private class CPrintLine
         {
@@ -211,6 +221,7 @@ namespace TelneRo
                 finally
                 {
                     streamToPrint.Close();
+                    if (printFont != null) printFont.Dispose();
                 }
             }
             catch (Exception ex)

@@ -64,6 +64,7 @@ namespace TelneRo
                 m_Doc = m_Word.Documents.Open(ref FileName, ref MSV, ref MSV, ref MSV, ref MSV, ref MSV,
                     ref MSV, ref MSV,ref MSV,ref MSV, ref MSV,ref MSV_true,ref MSV,ref MSV,ref MSV,ref MSV);
                 m_Doc.Activate();
+                Rst = 0;
             }
             catch (Exception ex)
             {
