@@ -59,14 +59,15 @@ namespace Fendatra
 
             // Print the document.
             pd.Print();
+            // m_Error is cleared only when the print ran; an error on opening or printing gives
+            // 1 and a message box.
+            m_Error = 0;
 
          }
          finally
          {
             streamToPrint.Close();
-            // m_Error is cleared whenever the file opened, even when Print throws; an error on
-            // opening gives 1 and a message box.
-            m_Error = 0;
+            if (printFont != null) printFont.Dispose();
          }
       }
       catch(System.Exception e)

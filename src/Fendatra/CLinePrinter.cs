@@ -110,6 +110,7 @@ namespace Fendatra
 
       protected override void OnBeginPrint( PrintEventArgs e)
       {
+         m_YPos = MARGE_Y;
       }
 
    private void PrintNextLine(Graphics Gr,CPrintLine PL)
@@ -137,8 +138,8 @@ namespace Fendatra
    }
 
       /// <summary>
-      /// Prints every line on a single page with no page break. The y position is never reset, so
-      /// printing again starts lower down.
+      /// Prints every line on a single page with no page break. Each print starts again at the
+      /// top, so the same object can be previewed and then printed.
       /// </summary>
       protected override void OnPrintPage(PrintPageEventArgs e)
       {
@@ -146,12 +147,20 @@ namespace Fendatra
          {
             PrintNextLine(e.Graphics, l);
          }
-         // The fonts are disposed after the first page, so printing the same object a second time
-         // would use disposed fonts.
-         normalFont.Dispose();
-         boldFont.Dispose();
 
          return;
+      }
+
+      protected override void Dispose(bool disposing)
+      {
+         if (disposing)
+         {
+            normalFont.Dispose();
+            boldFont.Dispose();
+            hugenormalFont.Dispose();
+            hugeboldFont.Dispose();
+         }
+         base.Dispose(disposing);
       }
    #endregion
    }

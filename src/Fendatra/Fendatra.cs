@@ -116,6 +116,10 @@ namespace Fendatra
                 {
                     m_YPos += (MARGE_X -5);
                 }
+            else if (m_CurrentFontSize == CPrintLine2.FontSize.Tiny)
+                {
+                    m_YPos += (MARGE_X - 10);
+                }
             else
                     {
                     m_YPos += MARGE_X;
@@ -133,6 +137,10 @@ namespace Fendatra
             else if (m_CurrentFontSize == CPrintLine2.FontSize.Small)
             {
                 m_YPos += (MARGE_X - 5);
+            }
+            else if (m_CurrentFontSize == CPrintLine2.FontSize.Tiny)
+            {
+                m_YPos += (MARGE_X - 10);
             }
             else
             {
@@ -168,6 +176,10 @@ namespace Fendatra
             {
                 m_YPos += (MARGE_X - 5);
             }
+            else if (m_CurrentFontSize == CPrintLine2.FontSize.Tiny)
+            {
+                m_YPos += (MARGE_X - 10);
+            }
             else
             {
                 m_YPos += MARGE_X;
@@ -184,6 +196,10 @@ namespace Fendatra
             else if (m_CurrentFontSize == CPrintLine2.FontSize.Small)
             {
                 m_YPos += (MARGE_X - 5);
+            }
+            else if (m_CurrentFontSize == CPrintLine2.FontSize.Tiny)
+            {
+                m_YPos += (MARGE_X - 10);
             }
             else
             {
@@ -294,6 +310,16 @@ namespace Fendatra
             {
                 PrintNextLine(e.Graphics, c);
             }
+        }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                foreach (Font F in new Font[] { tinynormalFont, tinyboldFont, smallnormalFont, smallboldFont, normalFont,
+                    boldFont, largenormalFont, largeboldFont, hugenormalFont, hugeboldFont })
+                    F.Dispose();
+            }
+            base.Dispose(disposing);
         }
         //**************** End of CLinePrinter2 *******************
     }
@@ -803,7 +829,7 @@ namespace Fendatra
                         }
                     else
                         {
-                        Tok = Line.Split('=');
+                        Tok = Line.Split(new char[] { '=' }, 2);
                         if (Tok.Length > 1)
                             {
                             key = Tok[0].ToUpper();
@@ -840,7 +866,7 @@ namespace Fendatra
             m_FileName = Name;
             try
             {
-                IO = new StreamReader(Name,  Encoding.UTF7 );
+                IO = new StreamReader(Name,  Encoding.UTF8 );
             }
             catch (Exception Except)
             {
@@ -872,7 +898,7 @@ namespace Fendatra
                     }
                     else
                     {
-                        Tok = Line.Split('=');
+                        Tok = Line.Split(new char[] { '=' }, 2);
                         if (Tok.Length > 1)
                         {
                             key = Tok[0].ToUpper();
@@ -998,7 +1024,7 @@ namespace Fendatra
                 return def;
                 }
             String val = Param.GetValue();
-            int rst = 0;
+            int rst = def;
             try
                 {
                 rst = Convert.ToInt32(val);

@@ -36,6 +36,8 @@ namespace Fendatra
         private string m_Contains2 = "";
         private List<string> m_Lst = new List<string>();
         private List<string> m_Lst2 = new List<string>();
+        private List<string> m_Lst3 = new List<string>();
+        private List<string> m_Lst4 = new List<string>();
 
         private bool m_boolLicence = false;
         private bool m_boolThermopal = false;
@@ -188,8 +190,8 @@ namespace Fendatra
         }
 
         /// <summary>
-        /// SetColor4, 5 and 6 all test the shared m_Lst2. A matching item takes the colour of the
-        /// last enabled one in Load order: 6, then 5, then 4.
+        /// SetColor4, 5 and 6 each test their own list. An item that matches several takes the
+        /// colour of the last one in Load order: 4, then 5, then 6.
         /// </summary>
         public void SetColor4(string chaine)
         {
@@ -209,9 +211,9 @@ namespace Fendatra
 
         public void SetColor5(string chaine)
         {
-            if (m_Lst2.Count != 0)
+            if (m_Lst3.Count != 0)
             {
-                foreach (string item in m_Lst2)
+                foreach (string item in m_Lst3)
                     if (chaine.Contains(item))
                         radBut.BackColor = m_Color5;
             }
@@ -220,14 +222,14 @@ namespace Fendatra
         public void InitColor5(string contains)
         {
             m_SelectColor5 = true;
-            m_Lst2.Add(contains);
+            m_Lst3.Add(contains);
         }
 
         public void SetColor6(string chaine)
         {
-            if (m_Lst2.Count != 0)
+            if (m_Lst4.Count != 0)
             {
-                foreach (string item in m_Lst2)
+                foreach (string item in m_Lst4)
                     if (chaine.Contains(item))
                         radBut.BackColor = m_Color6;
             }
@@ -236,7 +238,7 @@ namespace Fendatra
         public void InitColor6(string contains)
         {
             m_SelectColor6 = true;
-            m_Lst2.Add(contains);
+            m_Lst4.Add(contains);
         }
 
         /// <summary>

@@ -35,6 +35,9 @@ namespace Fendatra
          }
          catch
          {
+            // A file that cannot be read gives empty text, which GetInt and Add take as a value
+            // that does not parse, not as a missing file.
+            str = "";
          }
          return str;
       }

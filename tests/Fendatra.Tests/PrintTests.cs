@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -114,6 +115,32 @@ public class PrintTests
         }
     }
 
+    /// <summary>The first line of the page with ink, in a print preview of Document.</summary>
+    static int PreviewTop(PrintDocument Document)
+    {
+        PreviewPrintController Preview = new PreviewPrintController();
+        Document.PrintController = Preview;
+        Document.Print();
+        Document.PrintController = new StandardPrintController();
+        Bitmap Page = (Bitmap)Preview.GetPreviewPageInfo()[0].Image;
+        for (int y = 0; y < Page.Height; y++)
+            for (int x = 0; x < Page.Width; x++)
+                if (Page.GetPixel(x, y).A > 0 && Page.GetPixel(x, y).GetBrightness() < 0.5)
+                    return y;
+        return -1;
+    }
+
+    /// <summary>A preview, then a print, then a preview that draws the page as the first did.</summary>
+    static void PreviewsThenPrintsOnePage(PrintDocument Document)
+    {
+        int Top = PreviewTop(Document);
+        Assert.InRange(Top, 0, 100);
+        DateTime Start = DateTime.Now;
+        Document.Print();
+        Assert.Equal(1, PrintedPages(Start));
+        Assert.Equal(Top, PreviewTop(Document));
+    }
+
     [Fact]
     public void LinePrintersOfFendatraAndTelneRoPrintOnePage()
     {
@@ -122,16 +149,12 @@ public class PrintTests
         P.AddLine("Titre", true);
         P.SetSize(CLinePrinter.FontSize.Normal);
         P.AddLine("ligne");
-        DateTime Start = DateTime.Now;
-        P.Print();
-        Assert.Equal(1, PrintedPages(Start));
+        PreviewsThenPrintsOnePage(P);
 
         TelneRo.CLinePrinter T = new TelneRo.CLinePrinter("a", "b");
         T.SetSize(TelneRo.CLinePrinter.FontSize.Huge);
         T.AddLine("Titre");
         T.AddLine("gras", true);
-        Start = DateTime.Now;
-        T.Print();
-        Assert.Equal(1, PrintedPages(Start));
+        PreviewsThenPrintsOnePage(T);
     }
 }

@@ -53,21 +53,20 @@ public class SettingsTests
             Assert.Equal(7, S.GetIntValue("a", "b", 7));
             Assert.Null(S.GetAt(0));
             S.Add("A", "N", "abc");
-            Assert.Equal(0, S.GetIntValue("A", "N", 7));
+            Assert.Equal(7, S.GetIntValue("A", "N", 7));
             Assert.Null(S.GetAt(-1));
         }
     }
 
     [Fact]
-    public void Open3ReadsUtf7AndDateHasChangedWritesTheDay()
+    public void Open3ReadsWhatSaveWritesAndDateHasChangedWritesTheDay()
     {
         using (Ui U = new Ui())
         {
-            string Ini = Path.Combine(U.Dir, "u7.ini");
-            File.WriteAllText(Ini, "[A]\r\nNom=Société # é\r\n", System.Text.Encoding.UTF7);
+            string Ini = U.File("u8.ini", "[A]", "Nom=Société+Cie # é");
             CSession S = new CSession();
             Assert.Equal(0, S.Open3(Ini));
-            Assert.Equal("Société", S.GetValue("A", "Nom"));
+            Assert.Equal("Société+Cie", S.GetValue("A", "Nom"));
             Assert.True(S.DateHasChanged());
             Assert.False(S.DateHasChanged());
             CSession Back = new CSession();
@@ -86,7 +85,7 @@ public class SettingsTests
     {
         using (Ui U = new Ui())
         {
-            string Ini = U.File("app.ini", "[A]", "x=1 # premier", "y=2", "[B]", "z=3");
+            string Ini = U.File("app.ini", "[A]", "x=1 # premier", "y=2", "[B]", "z=3", "u=a=b # lien");
             FendatraConfig C = new FendatraConfig();
             Assert.Equal(0, C.Init(Ini));
             string[] Row = null;
@@ -102,6 +101,7 @@ public class SettingsTests
             Assert.Equal("22", S.GetValue("A", "y"));
             Assert.Equal("premier", S.GetAt(0).GetComment());
             Assert.Equal("3", S.GetValue("B", "z"));
+            Assert.Equal("a=b", S.GetValue("B", "u"));
         }
     }
 
