@@ -398,16 +398,16 @@ namespace Fendatra
         }
 
         /// <summary>
-        /// The file is read as UTF-7, and every line is kept, including empty ones. This makes it
-        /// the only loader that can restore an empty first item, which the fallback to Items[1] in
-        /// the Top overload relies on.
+        /// The file is read as UTF-8, as SaveComboBox writes it, and every line is kept, including
+        /// empty ones. This makes it the only loader that can restore an empty first item, which
+        /// the fallback to Items[1] in the Top overload relies on.
         /// </summary>
         static public int LoadComboBox5(ComboBox ItemsList, string FileName)
         {
             int num = 0;
             try
             {
-                StreamReader mflux = new StreamReader(FileName, Encoding.UTF7);
+                StreamReader mflux = new StreamReader(FileName, Encoding.UTF8);
 
                 while (true)
                 {

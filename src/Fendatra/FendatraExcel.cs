@@ -416,8 +416,8 @@ namespace Fendatra
             return (0);
         }
         /// <summary>
-        /// Always returns 0. A cancelled dialog leaves InitialPath empty because FileName is
-        /// cleared first, so callers must test for an empty path.
+        /// Returns 1 when the dialog is cancelled, which leaves InitialPath empty because FileName
+        /// is cleared first.
         /// </summary>
         public int Browse(SaveFileDialog MyOpenDialog, ref string InitialPath)
         {
@@ -428,7 +428,7 @@ namespace Fendatra
             MyOpenDialog.FileName = "";
             DialogResult MyD = MyOpenDialog.ShowDialog();
             InitialPath = MyOpenDialog.FileName;
-            return (0);
+            return (MyD == DialogResult.OK ? 0 : 1);
         }
         /// <summary>
         /// Same contract as the save Browse, but for .csv files.
@@ -442,7 +442,7 @@ namespace Fendatra
             MyOpenDialog.FileName = "";
             DialogResult MyD = MyOpenDialog.ShowDialog();
             InitialPath = MyOpenDialog.FileName;
-            return (0);
+            return (MyD == DialogResult.OK ? 0 : 1);
         }
 
         /// <summary>

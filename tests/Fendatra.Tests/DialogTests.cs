@@ -182,10 +182,14 @@ public class DialogTests
             U.Answer(Csv);
             Assert.Equal(0, new FendatraExcel().BrowseCSV(new SaveFileDialog(), ref Path));
             Assert.Equal(Csv, Path);
+            U.Answer("Cancel");
+            Assert.Equal(1, new FendatraExcel().Browse(new SaveFileDialog(), ref Path));
+            Assert.Equal("", Path);
             Path = U.Dir;
-            U.Answer(Xls);
-            Assert.Equal(0, new FendatraExcel().Browse(new OpenFileDialog(), ref Path));
+            U.Answer(Xls, "Cancel");
+            Assert.Equal(0, new FendatraExcel().Browse(Open, ref Path));
             Assert.Equal(Xls, Path);
+            Assert.Equal(1, new FendatraExcel().Browse(Open, ref Path));
         }
     }
 

@@ -120,14 +120,15 @@ public class GridTests
             Assert.Equal(new[] { "trois", "un", "deux", "" }, File.ReadAllLines(F));
             Assert.Equal(3, Tools.SaveComboBox2(C, F));
             Assert.Equal(new[] { "trois", "un", "deux" }, File.ReadAllLines(F));
-            File.WriteAllLines(F, new[] { "", "a", "bb", "cc" });
+            File.WriteAllLines(F, new[] { "", "a", "bb", "c+é" });
             ComboBox L = new ComboBox();
             Assert.Equal(0, Tools.LoadComboBox(L, F, true));
-            Assert.Equal(new object[] { "bb", "cc" }, L.Items.Cast<object>());
+            Assert.Equal(new object[] { "bb", "c+é" }, L.Items.Cast<object>());
             Assert.Equal("bb", L.Text);
             L = new ComboBox();
             Tools.LoadComboBox5(L, F, true);
             Assert.Equal(4, L.Items.Count);
+            Assert.Equal("c+é", L.Items[3]);
             Assert.Equal("a", L.Text);
             Assert.Equal(-1, Tools.LoadComboBox2(new ComboBox(), Path.Combine(U.Dir, "none.txt"), true));
             Tools.LoadComboBox3(L = new ComboBox(), F, true);
