@@ -92,9 +92,8 @@ namespace Fendatra
                }
             }
          }
-         catch (Exception ex)
+         catch
          {
-            string msg = ex.Message;
          }
       }
 

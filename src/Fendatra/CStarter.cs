@@ -53,10 +53,10 @@ namespace Fendatra
 
         public static CStarter CreateStarter(CSession MySession, string Section)
         {
-            CStarter mystrt = new CStarter();
-            mystrt.ButtonText = MySession.GetValue(Section, "Text");
-            mystrt.Directory = MySession.GetValue(Section, "Directory");
-            mystrt.Command = MySession.GetValue(Section, "Command");
+            CStarter Starter = new CStarter();
+            Starter.ButtonText = MySession.GetValue(Section, "Text");
+            Starter.Directory = MySession.GetValue(Section, "Directory");
+            Starter.Command = MySession.GetValue(Section, "Command");
 
 
             // 0 is treated as "not set", so a component can never be set to 0 from settings and
@@ -64,27 +64,26 @@ namespace Fendatra
             int val = MySession.GetIntValue(Section, "red", 0);
             if (val != 0)
             {
-                mystrt.ColorRed = val;
+                Starter.ColorRed = val;
             }
             val = MySession.GetIntValue(Section, "green", 0);
             if (val != 0)
             {
-                mystrt.ColorGreen = val;
+                Starter.ColorGreen = val;
             }
             val = MySession.GetIntValue(Section, "blue", 0);
             if (val != 0)
             {
-                mystrt.ColorBlue = val;
+                Starter.ColorBlue = val;
             }
 
-            return (mystrt);
+            return (Starter);
         }
 
         public Color GetColor()
         {
             // Throws if any component is outside 0 to 255.
-            Color C1 = Color.FromArgb(ColorRed, ColorGreen, ColorBlue);
-            return (C1);
+            return Color.FromArgb(ColorRed, ColorGreen, ColorBlue);
         }
 
         public static CStarter GetParam(string Section)

@@ -1088,10 +1088,10 @@ namespace Fendatra
         public Boolean DateHasChanged()
             {
             String Today = System.DateTime.Now.ToShortDateString();
-            String dbName = GetValue("Session", "date");
-            if (dbName != null)
+            String LastDate = GetValue("Session", "date");
+            if (LastDate != null)
                 {
-                if (dbName.Equals(Today))
+                if (LastDate.Equals(Today))
                     {
                     return false;
                     }
@@ -1103,8 +1103,7 @@ namespace Fendatra
         //---
         public String GetWindowText()
             {
-            String Rst = GetValue("DIVERS", "WindowText");
-            return Rst;
+            return GetValue("DIVERS", "WindowText");
             }
         //----
         public System.Drawing.Color GetColor(String Section)
