@@ -252,7 +252,7 @@ namespace Fendatra
         /// </summary>
         public bool IsDecompressed()
         {
-            bool dentree = false;
+            bool RoundTripOk = false;
             try
             {
                 StreamWriter MonFlux = new StreamWriter(".\\test.txt");
@@ -262,13 +262,13 @@ namespace Fendatra
                 string txtbrut = resultat.ReadLine();
                 resultat.Close();
                 if (txtbrut == "12345")
-                    dentree = true;
+                    RoundTripOk = true;
             }
             catch
             {
                 
             }
-            return dentree;
+            return RoundTripOk;
         }
 
         #region centralisation des lectures et des ecritures des files d'attentes
@@ -280,9 +280,7 @@ namespace Fendatra
         /// </summary>
         static public void UpdateCombo(ComboBox CB)
         {
-            string str = CB.Text ;
-            int count = CB.Items.Count;
-            CB.Items.Insert(0, str);                
+            CB.Items.Insert(0, CB.Text);
         }
 
         /// <summary>
@@ -535,7 +533,7 @@ namespace Fendatra
             if (obj == null)
                 return i;
             if (obj is int)
-                i = Convert.ToInt32((int)obj);
+                i = (int)obj;
             if (obj is uint)
                 i = (int)Convert.ToUInt32((uint)obj);
             if (obj is double)
@@ -566,7 +564,7 @@ namespace Fendatra
             // as "1,2", so ',' is kept and '.' is rewritten; under en-US it is the reverse.
             if (DoubleGoodSep == 0)
             {
-                double d = (double)1.2;
+                double d = 1.2;
                 string s = d.ToString();
                 if (s.Contains(","))
                 {
@@ -619,7 +617,7 @@ namespace Fendatra
         /// </summary>
         static public double ConvToDouble(object obj)
         {
-            double i = (double)0.0;
+            double i = 0.0;
             if (obj == null)
                 return i;
             if (obj is int)
@@ -629,7 +627,7 @@ namespace Fendatra
             if (obj is decimal)
                 i = Convert.ToDouble((decimal)obj);
             if (obj is double)
-                i = Convert.ToDouble((double)obj);
+                i = (double)obj;
             if (obj is string)
                 i = Convert.ToDouble((string)obj);
             return i;
@@ -656,7 +654,7 @@ namespace Fendatra
             if (obj is uint)
                 i = Convert.ToDecimal((uint)obj);
             if (obj is decimal)
-                i = Convert.ToDecimal((decimal)obj);
+                i = (decimal)obj;
             if (obj is double)
                 i = Convert.ToDecimal((double)obj);
             if (obj is string)
@@ -1026,13 +1024,13 @@ namespace Fendatra
         {
             // This date-only format is for SQL literals and does not depend on the current
             // culture.
-            return Date.ToString("yyyy-MM-dd"); ;
+            return Date.ToString("yyyy-MM-dd");
         }
 
         static public string DateSharpToSQL2(DateTime Date)
         {
             // Seconds are forced to 00, so stored times are kept at minute precision.
-            return Date.ToString("yyyy-MM-dd HH:mm:00"); ;
+            return Date.ToString("yyyy-MM-dd HH:mm:00");
         }
         /// <summary>
         /// This rounds to 2 places and then forces '.' as the decimal point, whatever the culture.
@@ -1197,13 +1195,12 @@ namespace Fendatra
 
             string sep = " ;";
             char[] fin = sep.ToCharArray();
-            string str2 = m_To;
             string[] result;
             // Recipients may be separated by spaces or semicolons, with at most 4 pieces, so a
             // fifth address stays joined to the fourth. Empty pieces are skipped. Each recipient
             // gets its own message, and sending stops at the first failure, so earlier recipients
             // will already have received theirs.
-            result = str2.Split(fin, 4, StringSplitOptions.RemoveEmptyEntries);
+            result = m_To.Split(fin, 4, StringSplitOptions.RemoveEmptyEntries);
 
             for (int i = 0; i < result.Length; i++)
             {
