@@ -40,8 +40,7 @@ namespace Fendatra
             return null;
          if (Collection.Count == 0)
             return null;
-         DataGridViewRow Row = Collection[0];
-         return Row;
+         return Collection[0];
 
       }
       /// <summary>
@@ -130,29 +129,19 @@ namespace Fendatra
          // paste will see.
          string txt = Clipboard.GetText();
          string[] lines = txt.Split('\n');
-         int i = 0;
-         foreach (string line in lines)
-         {
-            i++;
-         }
 
-         return i;
+         return lines.Length;
       }
       /**
        * Colles les cellules du presse papier dans la position de la cellules selectionnee (sauf firstrow==TRUE)
        * **/
       public static int DGV_Paste(DataGridView DGV,int row,int col,bool UseFirstRow)
       {
-         string txt = null;
-         txt = Clipboard.GetText();
+         string txt = Clipboard.GetText();
          if (txt.Length == 0) return 0;
 
          string[] lines = txt.Split('\n');
-         int i = 0;
-         foreach (string line in lines)
-         {
-            i++;
-         }
+         int i = lines.Length;
          DataGridViewRow drCurrentRow;
          int FirstRow = row;
 
@@ -173,20 +162,20 @@ namespace Fendatra
                   DGV.Rows.Add(drCurrentRow);
                }
 
-               string[] dataSells = dataLine.Split('\t');
+               string[] dataCells = dataLine.Split('\t');
                // The first tab field of each line is skipped, and a line with no tab ends the
                // whole paste.
-               if (dataSells.Length < 2) break;
+               if (dataCells.Length < 2) break;
 
                // Field i2+1 goes to column col+i2, and fields past the last grid column are
                // dropped.
-               for (int i2 = 0; i2 + 1 < (dataSells.GetLength(0)); i2++)
+               for (int i2 = 0; i2 + 1 < (dataCells.GetLength(0)); i2++)
                {
                   if (col + i2 >= DGV.ColumnCount) break;
                   DataGridViewCell MyCell = DGV[col + i2, row];
 
-                  if (dataSells.Length > 1)
-                     DGV_CellCopy(MyCell, dataSells[i2 + 1]);
+                  if (dataCells.Length > 1)
+                     DGV_CellCopy(MyCell, dataCells[i2 + 1]);
                }
             }
             // row also moves on for a skipped first line, which leaves its inserted row blank.
@@ -211,8 +200,6 @@ namespace Fendatra
       }
       public static int DGV_PasteAll(DataGridView DGV)
       {
-         string txt = null;
-         txt = Clipboard.GetText();
          return DGV_Paste(DGV, 0,0, true);
       }
 

@@ -21,7 +21,7 @@ namespace Fendatra
             strCon += "; Extended Properties=\"Excel 8.0;HDR=Yes\";";
             return (strCon);
         }
-        private DataSet objDataset1 = new DataSet();
+        private DataSet objDataset = new DataSet();
         private string m_ErrorMsg = "";
         public string ErrorMsg
         {
@@ -29,7 +29,7 @@ namespace Fendatra
             set { m_ErrorMsg = value; }
         }
         /// <summary>
-        /// Unlike MyExcel.Import, objDataset1 is not cleared here. Repeated imports on one instance
+        /// Unlike MyExcel.Import, objDataset is not cleared here. Repeated imports on one instance
         /// are filled into the same dataset. BrowseImport avoids this by using a fresh instance
         /// each time.
         /// </summary>
@@ -52,14 +52,14 @@ namespace Fendatra
                 OleDbCommand objCmdSelect = new OleDbCommand("SELECT * FROM " + Table, objConn);
 
                 // Create new OleDbDataAdapter 
-                OleDbDataAdapter objAdapter1 = new OleDbDataAdapter();
+                OleDbDataAdapter objAdapter = new OleDbDataAdapter();
 
                 // Set the SelectCommand Property of the DataAdapter
-                objAdapter1.SelectCommand = objCmdSelect;
-                objAdapter1.Fill(objDataset1);
+                objAdapter.SelectCommand = objCmdSelect;
+                objAdapter.Fill(objDataset);
 
                 // assigning to the view
-                MySource.DataSource = objDataset1.Tables[0];
+                MySource.DataSource = objDataset.Tables[0];
                 objConn.Close();
             }
             catch
@@ -173,16 +173,16 @@ namespace Fendatra
             }
             try
             {
-                OleDbCommand objCmdSelect = new OleDbCommand(sDrop, objConn);
-                objCmdSelect.ExecuteNonQuery();
+                OleDbCommand objCmd = new OleDbCommand(sDrop, objConn);
+                objCmd.ExecuteNonQuery();
             }
             catch
             {
             }
             try
             {
-                OleDbCommand objCmdSelect = new OleDbCommand(sCreate, objConn);
-                objCmdSelect.ExecuteNonQuery();
+                OleDbCommand objCmd = new OleDbCommand(sCreate, objConn);
+                objCmd.ExecuteNonQuery();
             }
             catch (Exception err)
             {
@@ -220,16 +220,16 @@ namespace Fendatra
             string s = "";
             try
             {
-                OleDbCommand objCmdSelect1 = new OleDbCommand(sInsert, objConn);
+                OleDbCommand objCmdInsert = new OleDbCommand(sInsert, objConn);
                 int nbrows = LocalTable.Rows.Count;
                 int nbcols = LocalTable.Columns.Count;
                 for (x = 0; x < nbrows; x++)
                 {
-                    DataRow MyRow = (DataRow)LocalTable.Rows[x];
+                    DataRow MyRow = LocalTable.Rows[x];
                     string arg = this.BuildArg(MyRow, sFormat, nbcols);
                     s = sInsert + arg;
-                    objCmdSelect1.CommandText = s;
-                    int ret = objCmdSelect1.ExecuteNonQuery();
+                    objCmdInsert.CommandText = s;
+                    int ret = objCmdInsert.ExecuteNonQuery();
                     if (ret != 1)
                     {
                         retVal = 2;
@@ -257,11 +257,11 @@ namespace Fendatra
         private string BuildArg(DataRow MyRow, string Format, int count)
         {
             string retVal = "";
-            int arrestVal = Format.Length;
+            int nbValues = Format.Length;
             int i = 0;
             try
             {
-                for (i = 0; i < arrestVal; i++)
+                for (i = 0; i < nbValues; i++)
                 {
                     if (i >= count)
                     {
@@ -271,7 +271,7 @@ namespace Fendatra
                     {
                         retVal += SafeReadAll(MyRow.ItemArray[i], Format[i]);
                     }
-                    if (i < arrestVal - 1)
+                    if (i < nbValues - 1)
                     {
                         retVal += ",";
                     }
@@ -308,25 +308,25 @@ namespace Fendatra
             // A failed drop is ignored, so the first export to a new file still creates the table.
             try
             {
-                OleDbCommand objCmdSelect = new OleDbCommand(sDrop, objConn);
-                objCmdSelect.ExecuteNonQuery();
+                OleDbCommand objCmd = new OleDbCommand(sDrop, objConn);
+                objCmd.ExecuteNonQuery();
             }
             catch
             {
             }
             try
             {
-                OleDbCommand objCmdSelect = new OleDbCommand(sCreate, objConn);
-                objCmdSelect.ExecuteNonQuery();
-                OleDbCommand objCmdSelect1 = new OleDbCommand(sInsert, objConn);
+                OleDbCommand objCmd = new OleDbCommand(sCreate, objConn);
+                objCmd.ExecuteNonQuery();
+                OleDbCommand objCmdInsert = new OleDbCommand(sInsert, objConn);
                 int nbrows = LocalTable.Rows.Count;
                 int nbcols = LocalTable.Columns.Count;
-                for (int count2 = 0; count2 < nbrows; count2++)
+                for (int x = 0; x < nbrows; x++)
                 {
-                    DataRow MyRow = LocalTable.Rows[count2];
+                    DataRow MyRow = LocalTable.Rows[x];
                     s = this.BuildArg(MyRow, sFormat, nbcols);
-                    objCmdSelect1.CommandText = sInsert + s;
-                    int ret = objCmdSelect1.ExecuteNonQuery();
+                    objCmdInsert.CommandText = sInsert + s;
+                    int ret = objCmdInsert.ExecuteNonQuery();
                     if (ret != 1)
                     {
                         retVal = 2;

@@ -11,7 +11,7 @@ namespace Fendatra
     public class MyExcel
     {
         private string ErrorMsg = "";
-        private DataSet objDataset1 = new DataSet();
+        private DataSet objDataset = new DataSet();
 
         public string m_label_CA;
         public string m_label_Effectif;
@@ -39,7 +39,7 @@ namespace Fendatra
             strCon = ConnectExcel(FileName);
             // Clearing first keeps rows from an earlier import on this instance out of the new
             // view.
-            objDataset1.Clear();
+            objDataset.Clear();
             OleDbConnection objConn = null;
             try
             {
@@ -53,14 +53,14 @@ namespace Fendatra
                 OleDbCommand objCmdSelect = new OleDbCommand("SELECT * FROM " + Table, objConn);
 
                 // Create new OleDbDataAdapter 
-                OleDbDataAdapter objAdapter1 = new OleDbDataAdapter();
+                OleDbDataAdapter objAdapter = new OleDbDataAdapter();
 
                 // Set the SelectCommand Property of the DataAdapter
-                objAdapter1.SelectCommand = objCmdSelect;
-                objAdapter1.Fill(objDataset1);
+                objAdapter.SelectCommand = objCmdSelect;
+                objAdapter.Fill(objDataset);
 
                 // assigning to the view
-                MySource.DataSource = objDataset1.Tables[0];
+                MySource.DataSource = objDataset.Tables[0];
                 objConn.Close();
             }
             catch
@@ -113,12 +113,12 @@ namespace Fendatra
         private string BuildArg(DataRow MyRow, string Format)
         {
             string retVal = "";
-            int arrestVal = Format.Length;
+            int nbValues = Format.Length;
             int i = 0;
-            for (i = 0; i < arrestVal; i++)
+            for (i = 0; i < nbValues; i++)
             {
                 retVal += SafeReadAll(MyRow.ItemArray[i], Format[i]);
-                if (i < arrestVal - 1)
+                if (i < nbValues - 1)
                 {
                     retVal += ",";
                 }
@@ -150,17 +150,17 @@ namespace Fendatra
             // on to create it.
             try
             {
-                OleDbCommand objCmdSelect = new OleDbCommand(sDrop, objConn);
-                objCmdSelect.ExecuteNonQuery();
+                OleDbCommand objCmd = new OleDbCommand(sDrop, objConn);
+                objCmd.ExecuteNonQuery();
             }
             catch
             {
             }
             try
             {
-                OleDbCommand objCmdSelect = new OleDbCommand(sCreate, objConn);
-                objCmdSelect.ExecuteNonQuery();
-                OleDbCommand objCmdSelect1 = new OleDbCommand(sInsert, objConn);
+                OleDbCommand objCmd = new OleDbCommand(sCreate, objConn);
+                objCmd.ExecuteNonQuery();
+                OleDbCommand objCmdInsert = new OleDbCommand(sInsert, objConn);
                 int nbrows = LocalTable.Rows.Count;
                 int nbcols = LocalTable.Columns.Count;
                 // With fewer columns than format letters, BuildArg would read past the end of the
@@ -171,12 +171,12 @@ namespace Fendatra
                     Local.MsgBox("Pas asssez de colonnes excel pour sauver les données", "Not enough Excel columns to save data");
                     nbrows = 0;
                 }
-                for (int count2 = 0; count2 < nbrows; count2++)
+                for (int x = 0; x < nbrows; x++)
                 {
-                    DataRow MyRow = (DataRow)LocalTable.Rows[count2];
+                    DataRow MyRow = LocalTable.Rows[x];
                     string arg = this.BuildArg(MyRow, sFormat);
-                    objCmdSelect1.CommandText = sInsert + arg;
-                    int ret = objCmdSelect1.ExecuteNonQuery();
+                    objCmdInsert.CommandText = sInsert + arg;
+                    int ret = objCmdInsert.ExecuteNonQuery();
                     if (ret != 1)
                     {
                         e = 2;
@@ -216,16 +216,16 @@ namespace Fendatra
             }
             try
             {
-                OleDbCommand objCmdSelect = new OleDbCommand(sDrop, objConn);
-                objCmdSelect.ExecuteNonQuery();
+                OleDbCommand objCmd = new OleDbCommand(sDrop, objConn);
+                objCmd.ExecuteNonQuery();
             }
             catch
             {
             }
             try
             {
-                OleDbCommand objCmdSelect = new OleDbCommand(sCreate, objConn);
-                objCmdSelect.ExecuteNonQuery();
+                OleDbCommand objCmd = new OleDbCommand(sCreate, objConn);
+                objCmd.ExecuteNonQuery();
             }
             catch (Exception err)
             {
