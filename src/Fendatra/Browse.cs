@@ -48,7 +48,6 @@ namespace Fendatra
          // Cancel gives 1.
          if (MyOpenDialog.ShowDialog() != DialogResult.OK)
             return 1;
-         string temp = MyOpenDialog.FileName;
 
          return 0;
       }
@@ -64,7 +63,6 @@ namespace Fendatra
 
          if (MyOpenDialog.ShowDialog() != DialogResult.OK)
             return 1;
-         string temp = MyOpenDialog.FileName;
 
          return 0;
       }
@@ -93,7 +91,6 @@ namespace Fendatra
 
          if (MyOpenDialog.ShowDialog() != DialogResult.OK)
             return 1;
-         string temp = MyOpenDialog.FileName;
 
          return 0;
       }

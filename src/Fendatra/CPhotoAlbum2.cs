@@ -222,8 +222,6 @@ namespace Fendatra
         /// </summary>
         public static int CreatePhoto(Form Mother, string Name)
         {
-            int val;
-
             if (!(Directory.Exists(PHOTO_DIR)))
             {
                 try
@@ -267,8 +265,7 @@ namespace Fendatra
             tmb.Dispose();
             imgOriginal.Dispose();
             MessageBox.Show("La photo est enregistrée sous " + photo_file);
-            val = 0;
-            return val;
+            return 0;
         }
 
         public static int CreatePdf(Form Mother, string Name)
@@ -287,11 +284,11 @@ namespace Fendatra
                 }
             }
 
-            string photo_file = PHOTO_DIR + Name + ".pdf";
-            if (File.Exists(photo_file))
+            string pdf_file = PHOTO_DIR + Name + ".pdf";
+            if (File.Exists(pdf_file))
             {
 
-                bool answer = Tools.MyQuestion(Mother, "Voulez-vous changer de fichier pour le pdf " + photo_file + " ?", false);
+                bool answer = Tools.MyQuestion(Mother, "Voulez-vous changer de fichier pour le pdf " + pdf_file + " ?", false);
                 if (answer != true)
                 {
                     return 0;
@@ -307,8 +304,8 @@ namespace Fendatra
                 return 3;
             }
             // Overwrites any file already at the target.
-            File.Copy(open.FileName, photo_file,true);
-            MessageBox.Show("Le pdf est enregistrée sous " + photo_file);
+            File.Copy(open.FileName, pdf_file,true);
+            MessageBox.Show("Le pdf est enregistrée sous " + pdf_file);
             return 0;
         }
 
@@ -329,11 +326,11 @@ namespace Fendatra
             }
 
             // Name is used as given, so it must carry its own extension.
-            string photo_file = PHOTO_DIR + Name ;
-            if (File.Exists(photo_file))
+            string doc_file = PHOTO_DIR + Name ;
+            if (File.Exists(doc_file))
             {
 
-                bool answer = Tools.MyQuestion(Mother, "Voulez-vous changer de fichier pour le document " + photo_file + " ?", false);
+                bool answer = Tools.MyQuestion(Mother, "Voulez-vous changer de fichier pour le document " + doc_file + " ?", false);
                 if (answer != true)
                 {
                     return 0;
@@ -348,8 +345,8 @@ namespace Fendatra
             {
                 return 3;
             }
-            File.Copy(open.FileName, photo_file, true);
-            MessageBox.Show("Le document est enregistré sous " + photo_file);
+            File.Copy(open.FileName, doc_file, true);
+            MessageBox.Show("Le document est enregistré sous " + doc_file);
             return 0;
         }
 
@@ -377,15 +374,15 @@ namespace Fendatra
                 }
             }
 
-            string photo_file = PHOTO_DIR + Name + ".pdf";
-            if (File.Exists(photo_file))
+            string pdf_file = PHOTO_DIR + Name + ".pdf";
+            if (File.Exists(pdf_file))
             {
 
-                bool answer = Tools.MyQuestion(Mother, "Voulez-vous changer de fichier pour le pdf " + photo_file + " ?", false);
+                bool answer = Tools.MyQuestion(Mother, "Voulez-vous changer de fichier pour le pdf " + pdf_file + " ?", false);
                 if (answer != true)
                 {
                     // The kept file is the linked document, so DocumentCreate checks its name.
-                    LastPdfName = photo_file;
+                    LastPdfName = pdf_file;
                     return 0;
                 }
             }
@@ -399,8 +396,8 @@ namespace Fendatra
                 return 3;
             }
             // No overwrite flag here. An existing target is deleted first.
-            File.Delete(photo_file);
-            File.Copy(open.FileName, photo_file);
+            File.Delete(pdf_file);
+            File.Copy(open.FileName, pdf_file);
 
             LastPdfName = open.FileName;
             return 0;

@@ -34,10 +34,10 @@ namespace Fendatra
 
         private string m_Contains = "";
         private string m_Contains2 = "";
-        private List<string> m_Lst = new List<string>();
-        private List<string> m_Lst2 = new List<string>();
         private List<string> m_Lst3 = new List<string>();
         private List<string> m_Lst4 = new List<string>();
+        private List<string> m_Lst5 = new List<string>();
+        private List<string> m_Lst6 = new List<string>();
 
         private bool m_boolLicence = false;
         private bool m_boolThermopal = false;
@@ -175,9 +175,9 @@ namespace Fendatra
 
         public void SetColor3(string chaine)
         {
-            if(m_Lst.Count != 0)
+            if(m_Lst3.Count != 0)
             {
-                foreach (string item in m_Lst)
+                foreach (string item in m_Lst3)
                     if (chaine.Contains(item))
                         radBut.BackColor = m_Color3;
             }       
@@ -186,7 +186,7 @@ namespace Fendatra
         public void InitColor3(string contains)
         {
             m_SelectColor3 = true;
-            m_Lst.Add(contains);
+            m_Lst3.Add(contains);
         }
 
         /// <summary>
@@ -195,9 +195,9 @@ namespace Fendatra
         /// </summary>
         public void SetColor4(string chaine)
         {
-            if (m_Lst2.Count != 0)
+            if (m_Lst4.Count != 0)
             {
-                foreach(string item in m_Lst2)
+                foreach(string item in m_Lst4)
                     if (chaine.Contains(item))
                         radBut.BackColor = m_Color4;
             }
@@ -206,14 +206,14 @@ namespace Fendatra
         public void InitColor4(string contains)
         {
             m_SelectColor4 = true;
-            m_Lst2.Add(contains);
+            m_Lst4.Add(contains);
         }
 
         public void SetColor5(string chaine)
         {
-            if (m_Lst3.Count != 0)
+            if (m_Lst5.Count != 0)
             {
-                foreach (string item in m_Lst3)
+                foreach (string item in m_Lst5)
                     if (chaine.Contains(item))
                         radBut.BackColor = m_Color5;
             }
@@ -222,14 +222,14 @@ namespace Fendatra
         public void InitColor5(string contains)
         {
             m_SelectColor5 = true;
-            m_Lst3.Add(contains);
+            m_Lst5.Add(contains);
         }
 
         public void SetColor6(string chaine)
         {
-            if (m_Lst4.Count != 0)
+            if (m_Lst6.Count != 0)
             {
-                foreach (string item in m_Lst4)
+                foreach (string item in m_Lst6)
                     if (chaine.Contains(item))
                         radBut.BackColor = m_Color6;
             }
@@ -238,7 +238,7 @@ namespace Fendatra
         public void InitColor6(string contains)
         {
             m_SelectColor6 = true;
-            m_Lst4.Add(contains);
+            m_Lst6.Add(contains);
         }
 
         /// <summary>
