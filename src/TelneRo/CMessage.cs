@@ -96,7 +96,7 @@ namespace TelneRo
             if(n==0)
                 return null;
             
-            System.Collections.Generic.List<string> tmp = new System.Collections.Generic.List<string>();
+            System.Collections.Generic.List<string> Texts = new System.Collections.Generic.List<string>();
                         	
             for(int i=0;i<List.Count; i++)
             {
@@ -105,7 +105,7 @@ namespace TelneRo
                 {
                     StreamReader SR = new StreamReader(FileName);
                     string Txt = SR.ReadToEnd();
-                    tmp.Add(Txt);
+                    Texts.Add(Txt);
                     SR.Close();
                     Persistant.Increment("MessageReceived.txt");
                     File.Delete(FileName.Replace(".txt", ".old"));
@@ -114,7 +114,7 @@ namespace TelneRo
                 catch(Exception e)
                 { MessageBox.Show(e.Message);}
             }
-            return tmp;
+            return Texts;
         }
 
     }

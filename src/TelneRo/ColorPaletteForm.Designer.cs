@@ -73,7 +73,7 @@ namespace TelneRo
             this.buttonQuit.TabIndex = 3;
             this.buttonQuit.Text = "Abandonner";
             this.buttonQuit.UseVisualStyleBackColor = true;
-            this.buttonQuit.Click += new System.EventHandler(this.button1_Click);
+            this.buttonQuit.Click += new System.EventHandler(this.buttonQuit_Click);
             // 
             // ColorPaletteForm
             // 

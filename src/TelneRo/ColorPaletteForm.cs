@@ -20,8 +20,8 @@ namespace TelneRo
         /// Hex colour waiting to be written; stays empty until a colour is picked, so validation
         /// skips it.
         /// </summary>
-        private string TEMPCOLORBACKGROUND = "";
-        private string TEMPCOLORBUTTON = "";
+        private string m_ColorBackGroundHex = "";
+        private string m_ColorButtonHex = "";
         private CSession Session = new CSession();
 
         public ColorPaletteForm()
@@ -107,7 +107,7 @@ namespace TelneRo
             if (colorDialog1.ShowDialog() == DialogResult.OK)
             {
                 this.m_ColorBackGround = colorDialog1.Color;
-                TEMPCOLORBACKGROUND = HexConverter(m_ColorBackGround);
+                m_ColorBackGroundHex = HexConverter(m_ColorBackGround);
                 this.BackColor = m_ColorBackGround;
             }
         }
@@ -117,20 +117,20 @@ namespace TelneRo
             if (colorDialog1.ShowDialog() == DialogResult.OK)
             {
                 m_ColorButton = colorDialog1.Color;
-                TEMPCOLORBUTTON = HexConverter(m_ColorButton);
+                m_ColorButtonHex = HexConverter(m_ColorButton);
                 this.ChangeColorButton(m_ColorButton);
             }
         }
         
         private void buttonValidation_Click(object sender, EventArgs e)
         {
-            if (Tools.IsValidString(TEMPCOLORBACKGROUND))
+            if (Tools.IsValidString(m_ColorBackGroundHex))
             {
-                InsertColorData(m_FileName, "APPARENCE", "COULEUR", TEMPCOLORBACKGROUND);
+                InsertColorData(m_FileName, "APPARENCE", "COULEUR", m_ColorBackGroundHex);
             }
-            if(Tools.IsValidString(TEMPCOLORBUTTON))
+            if(Tools.IsValidString(m_ColorButtonHex))
             {
-                InsertColorData(m_FileName, "APPARENCE", "BOUTON", TEMPCOLORBUTTON);
+                InsertColorData(m_FileName, "APPARENCE", "BOUTON", m_ColorButtonHex);
             }
 
             // The parent form and task name come from Set.
@@ -141,7 +141,7 @@ namespace TelneRo
         /// <summary>
         /// Closes without writing; any picked colours are lost.
         /// </summary>
-        private void button1_Click(object sender, EventArgs e)
+        private void buttonQuit_Click(object sender, EventArgs e)
         {
             this.Close();
         }

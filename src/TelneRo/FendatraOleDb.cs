@@ -20,8 +20,8 @@ namespace TelneRo
         const int MARGE_X = 20;
         const int MARGE_Y = 40;
         const int MAX_LINES = 100;
-        private int m_YPos = 40;
-        private int m_XPos = 20;
+        private int m_YPos = MARGE_Y;
+        private int m_XPos = MARGE_X;
         /// <summary>
         /// Static, so the size set through SetSize on any printer applies to every instance and
         /// stays in effect until changed.
@@ -246,7 +246,7 @@ namespace TelneRo
 
 
             // Calculate the number of lines per page.
-            linesPerPage = (float)(ev.MarginBounds.Height) / (printFont.GetHeight(ev.Graphics));
+            linesPerPage = ev.MarginBounds.Height / (printFont.GetHeight(ev.Graphics));
 
             // The reader persists across pages, so each page resumes where the previous one
             // stopped.
